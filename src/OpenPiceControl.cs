@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds a reference to an ItemChoseProduct, set in the inspector.
+/// </summary>
+public class OpenPiceControl : MonoBehaviour
+{
+    public ItemChoseProduct ItemChoseProduct;
+
+
+}
