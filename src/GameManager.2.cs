@@ -424,7 +424,7 @@ public partial class GameManager : MonoBehaviour
 
                 uIControl.loaTimeTxt.text = timeCountLoa.Hours.ToString("00") + ":" + timeCountLoa.Minutes.ToString("00") + ":" + timeCountLoa.Seconds.ToString("00");
                 uIControl.loaTimeOnAskTxt.text = timeCountLoa.Hours.ToString("00") + ":" + timeCountLoa.Minutes.ToString("00") + ":" + timeCountLoa.Seconds.ToString("00");
-                StartCoroutine("CountDownCloud");
+                StartCoroutine("CountDownLoa");
             }
             else
             {

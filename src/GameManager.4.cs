@@ -802,7 +802,7 @@ public partial class GameManager : MonoBehaviour
                 // from index 6 and two from index 10. For example, index 7 in the first block uses
                 // exponent 8.
                 int indexItem = listGroundData.maxIndexScaleAllProfitSeed % 13;
-                temp.idItem = baseItemScaleAllProfit.idTypeItem;
+                temp.idItem = baseScaleAllProfitsSeed.idTypeItem;
                 temp.state = BaseItem.State.seed;
 
                 if (indexItem < 6)
@@ -841,9 +841,9 @@ public partial class GameManager : MonoBehaviour
                 listGroundData.data[(int)str.value].saleUpgrade += temp2 * 20 / 100;
                 break;
             case 14:
-                // Triples the chosen product's profit multiplier. Value holds the product index
+                // Triples the chosen product's profit multiplier. Index holds the product index
                 // here.
-                listGroundData.data[(int)str.value].ScaleProfit *= 3;
+                listGroundData.data[str.index].ScaleProfit *= 3;
                 break;
             default:
                 // The product is idItem minus 16, and value gives the number of levels to add.

@@ -6,10 +6,6 @@ using UnityEngine.Purchasing;
 using UnityEngine.UI;
 public partial class GameManager : MonoBehaviour
 {
-    public enum StateGame
-    {
-        normal, reset, high
-    }
     public void ResetObj()
     {
         if (uIControl.obj.activeInHierarchy)
@@ -636,7 +632,7 @@ public partial class GameManager : MonoBehaviour
         {
             dataConfig.exp = 0;
             dataConfig.level++;
-            uIControl.expControl.Change(dataConfig.level);
+            uIControl.expControl.Change(dataConfig.level, 0);
             CheckMission(0);
 
             if (!uIControl.levelUpObj.gameObject.activeSelf)

@@ -166,18 +166,6 @@ public partial class GameManager : MonoBehaviour {
 
     private Action ConfirmSeed;
 
-    public enum StateGame {
-        manager,
-        upgrade,
-        high,
-        reset
-    };
-
-    public enum StateUpgrade {
-        none,
-        up
-    }
-
     public StateGame stateGame;
 
     public StateUpgrade stateUpgrade;
@@ -232,7 +220,7 @@ public partial class GameManager : MonoBehaviour {
             listGroundData.profit = value;
             uIControl.ProfitTxt.text = GetTextUnit(value);
             uIControl.ProfitinShopTxt.text = GetTextUnit(value);
-            if (stateGame == StateGame.manager) {
+            if (stateGame == StateGame.normal) {
                 for (int i = 0; i < productControl.Length; i++) productControl[i].CheckLock();
             }
 
@@ -300,7 +288,7 @@ public partial class GameManager : MonoBehaviour {
                         // The plot 2 and plot 5 steps only arm a tutorial button when profit
                         // exceeds that plot's price. The step advances and pays only when the
                         // button is pressed.
-                        if (value > priceUnlock[1] && stateGame == StateGame.manager) {
+                        if (value > priceUnlock[1] && stateGame == StateGame.normal) {
                             audioControl.misionSource.Play();
                             uIControl.buttonTur.Init(positionGround[1].transform, () => {
                                 productControl[1].OnClickLock();
@@ -390,7 +378,7 @@ public partial class GameManager : MonoBehaviour {
 
                         break;
                     case 9:
-                        if (value > priceUnlock[4] && stateGame == StateGame.manager) {
+                        if (value > priceUnlock[4] && stateGame == StateGame.normal) {
                             audioControl.misionSource.Play();
                             uIControl.buttonTur.Init(positionGround[4].transform, () => {
                                 productControl[4].OnClickLock();

@@ -193,6 +193,14 @@ public class ReturnGetPriceUpgrade
 public class StructItemList : IComparable<StructItemList>
 {
     /// <summary>
+    /// The item ids that ItemShopItem names; the per-plot ids (5..13, 16..24) have no name.
+    /// </summary>
+    public enum IdItem
+    {
+        upSale = 0, speed = 1, sale = 2, sxPro20 = 3, bossSpeed = 4, sxPro = 14, goldSale = 15, detailssSale = 25
+    }
+
+    /// <summary>
     /// -1 in any field means the field has not been set.
     /// </summary>
     public int idItem = -1;
