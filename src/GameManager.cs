@@ -269,9 +269,10 @@ public partial class GameManager : MonoBehaviour {
                         break;
                     case 2:
                         // Step 2 completes when the first plot holds a product at level 5 or more.
-                        // It pays 100 but does not move indexTur.
+                        // It pays 100 and moves on to step 3.
                         if (Instance.listGroundData.data[0].idProduct != string.Empty &&
                             Instance.listGroundData.data[0].levelProduct >= 5) {
+                            dataConfig.indexTur = 3;
                             listGroundData.profit = value + 100;
                             uIControl.ProfitTxt.text = GetTextUnit(value + 100);
                             uIControl.ProfitinShopTxt.text = GetTextUnit(value + 100);

@@ -132,6 +132,8 @@ public class MissionUIControl : MonoBehaviour
     public void Close()
     {
         StopCoroutine("CoolDown");
+        // No countdown runs any more, so the next Init reads the time again.
+        count = TimeSpan.Zero;
     }
 
     /// <summary>
