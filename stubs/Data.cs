@@ -27,6 +27,8 @@ namespace UnityEngine
             public Dictionary<string, int> ints { get; set; } = new Dictionary<string, int>();
             public Dictionary<string, float> floats { get; set; } = new Dictionary<string, float>();
             public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
+            // The engine clock when the file was written: game time runs ahead of real time in `wait`.
+            public DateTime clock { get; set; }
         }
 
         static readonly JsonSerializerOptions options = new JsonSerializerOptions
@@ -46,13 +48,16 @@ namespace UnityEngine
             foreach (var p in s.ints) values[p.Key] = p.Value;
             foreach (var p in s.floats) values[p.Key] = p.Value;
             foreach (var p in s.strings) values[p.Key] = p.Value;
+            // The clock goes on from where the last run left it, plus the real time since.
+            var resumed = s.clock + (DateTime.Now - File.GetLastWriteTime(newPath));
+            if (resumed > Engine.Now) Engine.Now = resumed;
         }
 
         /// <summary>Writes the prefs to the file (when the host has set a path).</summary>
         public static void Save()
         {
             if (path is null) return;
-            var s = new Stored();
+            var s = new Stored { clock = Engine.Now };
             foreach (var p in values)
                 if (p.Value is int i) s.ints[p.Key] = i;
                 else if (p.Value is float f) s.floats[p.Key] = f;
