@@ -67,6 +67,11 @@ public abstract class Sale : MonoBehaviour
         gameObject.SetActive(false);
         GameManager.Instance.uIControl.obj.SetActive(true);
         GameManager.Instance.ChangeActiveAnimationProduct(true);
+        // A sale shown at start stood in for the offline popup's close (GetOffline.Close).
+        if (!GameManager.isCloseOffline)
+        {
+            GameManager.Instance.CloseGetOffLine();
+        }
     }
 }
 
