@@ -1,0 +1,51 @@
+using UnityEngine;
+using UnityEngine.Purchasing;
+using Xunit;
+
+[Collection("Scene")]
+public class ShopTests
+{
+    [Fact]
+    public void BadgeShowsTheAffordableFarmerAndBuyingItMakesThePlotAuto()
+    {
+        GameManager gm = Farm.Planted();
+        Assert.False(gm.uIControl.redCheckUpgrade.activeSelf);
+        gm.Profit = 1500;
+        Assert.True(gm.uIControl.redCheckUpgrade.activeSelf);
+
+        gm.OpenShop(0);
+        Assert.False(gm.uIControl.redCheckUpgrade.activeSelf);
+        gm.itemShopNormal[0].Buy();
+
+        Assert.True(gm.listGroundData.data[0].isAuto);
+        Assert.Equal(500, gm.Profit);
+        Assert.DoesNotContain(gm.listGroundData.structItemList, s => s.idItem == 0);
+        Assert.Equal("2/s", gm.uIControl.txtProfitsPerSeconds.text);
+        gm.OpenShop(0);
+        Engine.Run(1.05f);
+        Assert.Equal(502, gm.Profit);
+        Assert.False(gm.uIControl.redCheckUpgrade.activeSelf);
+    }
+
+    [Fact]
+    public void RefusedPurchaseChangesNothingAndAPaidOneRunsItsCallback()
+    {
+        GameManager gm = NewGame.Start();
+        gm.BuyCowx5();
+        gm.BuyGreenTrash();
+        Assert.False(gm.dataConfig.x5Offline);
+        Assert.Equal(0, PlayerPrefs.GetInt("UnlockTrash2"));
+        Assert.Equal(0, gm.dataConfig.countIap);
+        Assert.False(gm.uIControl.thankIap.activeSelf);
+
+        Store.Pays = true;
+        gm.BuyCowx5();
+        gm.BuyGreenTrash();
+
+        Assert.True(gm.dataConfig.x5Offline);
+        Assert.Equal(2, PlayerPrefs.GetInt("UnlockTrash2"));
+        Assert.True(gm.ThungRac[1].gameObject.activeSelf);
+        Assert.Equal(2, gm.dataConfig.countIap);
+        Assert.True(gm.uIControl.thankIap.activeSelf);
+    }
+}
