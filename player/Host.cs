@@ -12,7 +12,8 @@ namespace Player
 {
     /// <summary>
     /// The typed commands, one a line: "object.Method args" (a button or an animation event; object is a name or
-    /// the end of a path), "wait seconds", "pause", "resume", "sleep seconds", "key KeyCode", "show", "quit".
+    /// the end of a path; "object.value 0.5" moves a slider), "wait seconds", "pause", "resume", "sleep seconds",
+    /// "key KeyCode", "show", "quit".
     /// After each it prints the objects shown or hidden and the visible texts whose value the player has not
     /// seen yet, as "path: value"; the stand-ins' lines are printed as they happen.
     /// </summary>
@@ -115,7 +116,8 @@ namespace Player
 
         /// <summary>
         /// Calls the method on a script of the object, as a button or an animation event does: any visibility, the
-        /// words converted to its parameters (int, float, double, bool, string, enum); a coroutine is started.
+        /// words converted to its parameters (int, float, double, bool, string, enum); a coroutine is started. A
+        /// slider's value or a toggle's isOn is set the same way.
         /// </summary>
         void Call(string[] words)
         {
@@ -126,6 +128,13 @@ namespace Player
                 .OrderBy(g => g.activeInHierarchy ? 0 : 1).FirstOrDefault() ?? throw new CommandException("no object " + spec);
             if (!go.activeInHierarchy) throw new CommandException(Path(go) + " is hidden");
             string[] args = words.Skip(1).ToArray();
+            // A slider dragged or a toggle tapped: "soundSlider.value 0.5" (its handler is a command of its own).
+            foreach (var s in go.GetComponents<Selectable>())
+                if (s.GetType().GetProperty(name) is PropertyInfo p && p.DeclaringType != typeof(Selectable) && args.Length == 1)
+                {
+                    p.SetValue(s, Convert(args[0], p.PropertyType));
+                    return;
+                }
             foreach (var c in go.GetComponents<MonoBehaviour>().Where(c => c.GetType().Assembly == typeof(GameManager).Assembly))
                 foreach (var m in c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(m => m.Name == name))
                 {

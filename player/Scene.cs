@@ -22,7 +22,7 @@ namespace Player
         // are relative to that component's own object.
         const string Layout = @"
 UI: -buttonTur animObj -handMoveObj -popupRate -popupUpdateGame -Unlokclv9Obj obj gameplayObj -getOffline -choseProductControl=chooser -shop -seedInfo -resetObj -rainAskObj -loaAskObj -confirmMarketObj -uiRewardedOpenBox -highObj -confirmSeedObj -confirmGemObj -thankIap -thieuGemObj -dailyBonusObj -statsObj -settingObj -panelFeedBack -panelExitGame -missionObj -endHarvest -endHighObj -highTime -animNoti -levelUpObj
-UI/obj: ProfitTxt coinAnim expControl expAnim uiGem uiSeed uiProfitPerSecond uiZigg btnBox btndailyBonus btnShopItem btnSetting -btnResetObj -btnMissionObj -saleBt -loaCountObj -txtTimeRainBow -timeThungRactxt mission
+UI/obj: ProfitTxt coinAnim expControl expAnim uiGem uiSeed uiProfitPerSecond uiZigg btnBox btndailyBonus btnShopItem btnSetting -btnResetObj -btnMissionObj -saleBt -loaCountObj -txtTimeRainBow -timeThungRactxt -mission
 UI/obj/uiGem: gemTxt gemAnim
 UI/obj/uiSeed: seedTxt seedAnim
 UI/obj/uiProfitPerSecond: txtProfitsPerSeconds

@@ -5,8 +5,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// One plot. Its saved state is GameManager.listGroundData.data[index]; baseProduct is null while
-/// nothing grows on it. Plots are bought in order: a plot can be bought once the one before it is
-/// planted. A planted crop grows for currentCoolDown seconds and then waits for a tap, or pays by
+/// nothing grows on it. Any empty plot can be bought for its price. A planted crop grows for currentCoolDown seconds and then waits for a tap, or pays by
 /// itself once isAuto; during a party every plot pays by itself into totalProfitHigh.
 /// </summary>
 public class ProductControl : MonoBehaviour
@@ -64,7 +63,7 @@ public class ProductControl : MonoBehaviour
     }
 
     /// <summary>
-    /// Only the next plot in order shows its price, green once affordable.
+    /// An empty plot shows its price, green once affordable.
     /// </summary>
     public void CheckLock()
     {
@@ -73,22 +72,20 @@ public class ProductControl : MonoBehaviour
             return;
         }
         GameManager gm = GameManager.Instance;
-        bool next = index == 0 || gm.productControl[index - 1].baseProduct != null;
-        lockObj.SetActive(next);
+        lockObj.SetActive(true);
         txtPriceUnlock.text = gm.GetTextUnit(gm.priceUnlock[index]);
-        groundSpr.ChangeImageLock(next && gm.Profit >= gm.priceUnlock[index] ? 1 : 0);
+        groundSpr.ChangeImageLock(gm.Profit >= gm.priceUnlock[index] ? 1 : 0);
     }
 
     /// <summary>
-    /// A tap on the lock opens the product chooser of an affordable next plot; the price is paid
+    /// A tap on the lock opens the product chooser of an affordable plot; the price is paid
     /// when a product is picked (ItemChoseProduct.ClickMe). A plot none of whose crops is owned yet
     /// gets its first crop at the free tier.
     /// </summary>
     public void OnClickLock()
     {
         GameManager gm = GameManager.Instance;
-        if (baseProduct != null || gm.stateGame != GameManager.StateGame.normal
-            || (index > 0 && gm.productControl[index - 1].baseProduct == null) || gm.Profit < gm.priceUnlock[index])
+        if (baseProduct != null || gm.stateGame != GameManager.StateGame.normal || gm.Profit < gm.priceUnlock[index])
         {
             return;
         }
@@ -131,10 +128,6 @@ public class ProductControl : MonoBehaviour
         gm.dataConfig.indexOpenLastGround = Math.Max(gm.dataConfig.indexOpenLastGround, index + 1);
         ShowProduct();
         gm.UnlockGround(index);
-        if (index + 1 < gm.productControl.Length)
-        {
-            gm.productControl[index + 1].CheckLock();
-        }
         gm.CheckactiveReset();
         gm.ShowProfitsPerSeconds();
     }
@@ -424,6 +417,9 @@ public class ProductControl : MonoBehaviour
         {
             return 0;
         }
+        // A boost may have ended while away.
+        GetCoolDown();
+        GetProfit();
         GroundData data = Data;
         profitOffline = 0;
         if (data.isAuto)

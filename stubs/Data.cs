@@ -29,6 +29,8 @@ namespace UnityEngine
             public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
             // The engine clock when the file was written: game time runs ahead of real time in `wait`.
             public DateTime clock { get; set; }
+            // The last notification id given, so ids saved by one run never come back in the next.
+            public int notification { get; set; }
         }
 
         static readonly JsonSerializerOptions options = new JsonSerializerOptions
@@ -51,13 +53,14 @@ namespace UnityEngine
             // The clock goes on from where the last run left it, plus the real time since.
             var resumed = s.clock + (DateTime.Now - File.GetLastWriteTime(newPath));
             if (resumed > Engine.Now) Engine.Now = resumed;
+            Assets.SimpleAndroidNotifications.NotificationManager.lastId = s.notification;
         }
 
         /// <summary>Writes the prefs to the file (when the host has set a path).</summary>
         public static void Save()
         {
             if (path is null) return;
-            var s = new Stored { clock = Engine.Now };
+            var s = new Stored { clock = Engine.Now, notification = Assets.SimpleAndroidNotifications.NotificationManager.lastId };
             foreach (var p in values)
                 if (p.Value is int i) s.ints[p.Key] = i;
                 else if (p.Value is float f) s.floats[p.Key] = f;

@@ -59,7 +59,6 @@ public class PlotTests
         Assert.Equal(1, gm.listGroundData.data[0].levelProduct);
         Assert.Equal(1, gm.dataConfig.indexTur);
         Assert.True(plot1.lockObj.activeSelf);
-        Assert.False(gm.productControl[2].lockObj.activeSelf);
         Assert.Equal("150", plot1.txtPriceUnlock.text);
 
         gm.dataConfig.indexTur = 11;
@@ -72,7 +71,6 @@ public class PlotTests
         Assert.Equal("p10", plot1.baseProduct.idProduct);
         Assert.Equal(50, gm.Profit);
         Assert.Contains(gm.listGroundData.structItemList, s => s.idItem == 0 && s.index == 1);
-        Assert.True(gm.productControl[2].lockObj.activeSelf);
     }
 
     [Fact]
