@@ -64,6 +64,7 @@ Farm/xe: sprProfitXe
 Prefabs: coinFly expFly resetObjFly boxFly gemFly seedFly sale0 sale1 sale2 sale3 sale4 sale5 sale6 sale7 sale8 sale9 sale10
 [ProductControl]: -productObj -lockObj -upgradeObj
 [SpriteGround]: -par
+[CowFly]: anim=body posAnim=.
 [ProductControl]/productObj: productSpr=. txtLevel txtProfit barCoolDown
 [ProductControl]/lockObj: txtPriceUnlock
 [ProductControl]/upgradeObj: txtLevelUpgrade txtPriceUpgrade imgUpgrade
@@ -89,7 +90,7 @@ Farm/loa Farm/dai Farm/maybomSale = Animator maybom
 Farm/xe = Animator XeControl
 Farm/thung = thungControl
 Farm/cow = Animator CowFly
-Farm/cow/body = CowFlyChil
+Farm/cow/body = Animator CowFlyChil
 Farm/bo = Animator boControl
 Prefabs/coinFly = CoinFly
 Prefabs/expFly = ExpFly

@@ -294,6 +294,7 @@ public partial class GameManager : MonoBehaviour {
                             uIControl.buttonTur.Init(positionGround[1].transform, () => {
                                 productControl[1].OnClickLock();
                                 dataConfig.indexTur = 4;
+                                value = Profit; // what was earned or spent since the pointer was armed stays
                                 listGroundData.profit = value + 500;
                                 uIControl.ProfitTxt.text = GetTextUnit(value + 500);
                                 uIControl.ProfitinShopTxt.text = GetTextUnit(value + 500);
@@ -332,6 +333,7 @@ public partial class GameManager : MonoBehaviour {
                                 OpenShop(0);
                                 audioControl.misionSource.Play();
                                 uIControl.buttonTur.Init(itemShopNormal[0].transform, () => {
+                                    value = Profit; // what was earned since the pointer was armed stays
                                     itemShopNormal[0].Buy();
                                     dataConfig.indexTur = 6;
 
@@ -364,6 +366,7 @@ public partial class GameManager : MonoBehaviour {
                             StartCoroutine(runInitCoin());
 
                             uIControl.buttonTur.Init(uIControl.btnHighObj.transform, () => {
+                                value = Profit; // what was earned or spent since the pointer was armed stays
                                 listGroundData.profit = value + 20000000;
                                 uIControl.ProfitTxt.text = GetTextUnit(value + 20000000);
                                 uIControl.ProfitinShopTxt.text = GetTextUnit(value + 20000000);
@@ -384,6 +387,7 @@ public partial class GameManager : MonoBehaviour {
                             uIControl.buttonTur.Init(positionGround[4].transform, () => {
                                 productControl[4].OnClickLock();
                                 dataConfig.indexTur = 10;
+                                value = Profit; // what was earned or spent since the pointer was armed stays
                                 listGroundData.profit = value + 1500000000;
                                 uIControl.ProfitTxt.text = GetTextUnit(value + 1500000000);
                                 uIControl.ProfitinShopTxt.text = GetTextUnit(value + 1500000000);
