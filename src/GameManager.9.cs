@@ -71,9 +71,9 @@ public partial class GameManager : MonoBehaviour
             if (countUnlock) CountProductUnlock++;
             listLock.Remove(GetBaseProduct(d.idProduct));
         }
+        // The tier sets the crop's boost, and changeBootsValue works the profit out again.
         for (int i = 0; i < productControl.Length; i++)
         {
-            productControl[i].GetProfit();
             productControl[i].changeBootsValue();
         }
     }

@@ -186,8 +186,6 @@ namespace UnityEngine
     {
         /// <summary>Seconds the current frame advanced.</summary>
         public static float deltaTime { get; internal set; }
-        /// <summary>Game seconds since the last Reset.</summary>
-        public static float time => (float)Engine.time;
     }
 
     public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32 }

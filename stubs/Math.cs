@@ -139,10 +139,7 @@ namespace UnityEngine
 
     public static class Random
     {
-        static System.Random rng = new System.Random();
-
-        /// <summary>Seeds the generator (for repeatable runs).</summary>
-        public static void InitState(int seed) => rng = new System.Random(seed);
+        static readonly System.Random rng = new System.Random();
 
         /// <summary>An int from min up to but not including max (min when they are equal).</summary>
         public static int Range(int min, int max) => min == max ? min : min < max ? rng.Next(min, max) : rng.Next(max + 1, min + 1);
