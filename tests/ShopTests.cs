@@ -41,11 +41,15 @@ public class ShopTests
         Store.Pays = true;
         gm.BuyCowx5();
         gm.BuyGreenTrash();
+        gm.OpenIapShop();
+        gm.itemShopItems[1].Buy();
 
         Assert.True(gm.dataConfig.x5Offline);
         Assert.Equal(2, PlayerPrefs.GetInt("UnlockTrash2"));
         Assert.True(gm.ThungRac[1].gameObject.activeSelf);
-        Assert.Equal(2, gm.dataConfig.countIap);
+        Assert.Equal(250, gm.Gem);
+        Assert.Equal(250, gm.CashPurchase);
+        Assert.Equal(3, gm.dataConfig.countIap);
         Assert.True(gm.uIControl.thankIap.activeSelf);
     }
 }
