@@ -134,6 +134,8 @@ public partial class GameManager : MonoBehaviour
         Seed += totalSeeds;
         isReset = true;
         CheckMission(1);
+        dataConfig.countReset++;
+        LogEventReset();
 
         listGroundData = new ListGroundData();
 
@@ -141,10 +143,8 @@ public partial class GameManager : MonoBehaviour
         // farm.
         PlayerPrefs.SetString("data", string.Empty);
         listGroundData = new ListGroundData();
-        dataConfig.countReset++;
         PlayerPrefs.SetString("dataconfig", JsonUtility.ToJson(dataConfig));
         ReloadControl.Instance.Load();
-        LogEventReset();
     }
 
     public void ChangeActiveAnimationProduct(bool value)

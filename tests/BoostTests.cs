@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -68,8 +69,11 @@ public class BoostTests
         Assert.True(gm.uIControl.confirmMarketObj.activeSelf);
         Assert.Equal("2K", gm.uIControl.txtConfirmToMarket.text);
 
+        var log = new List<string>();
+        Engine.Log = log.Add;
         gm.ConfirmMarket();
         gm.animXe.GetComponent<XeControl>().EndMove();
+        Assert.Contains(log, l => l.StartsWith("analytics: event reset") && l.Contains("time_reset=1, total_ads_view=0, play_online_time=3,"));
         ReloadControl.Instance.OnLoad();
         Engine.Run(1);
         ReloadControl.Instance.OutLoad();
