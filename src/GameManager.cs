@@ -333,8 +333,8 @@ public partial class GameManager : MonoBehaviour {
                                 OpenShop(0);
                                 audioControl.misionSource.Play();
                                 uIControl.buttonTur.Init(itemShopNormal[0].transform, () => {
-                                    value = Profit; // what was earned since the pointer was armed stays
                                     itemShopNormal[0].Buy();
+                                    value = Profit; // what was earned since the pointer was armed stays, less the farmer's price
                                     dataConfig.indexTur = 6;
 
                                     audioControl.misionSource.Play();

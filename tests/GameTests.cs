@@ -129,7 +129,7 @@ public class GameTests : IDisposable
         Assert.True(gm.shop.activeSelf);
         tur.OnClick();
         Assert.True(gm.listGroundData.data[0].isAuto);
-        Assert.Equal(52000, gm.Profit);
+        Assert.Equal(2000 - 1000 + 50000, gm.Profit); // the farmer's price is paid before the reward
 
         gm.OpenShop(0);
         tur.OnClick();
