@@ -592,9 +592,10 @@ public partial class GameManager : MonoBehaviour {
                     }
                 }
 
-                // The rainbow is restored whenever an end time is saved, without checking a
-                // running counter, and its multiplier is fixed at 3.
+                // The rainbow is restored whenever an end time is saved, its running countdown
+                // stopped first, and its multiplier is fixed at 3.
                 if (dataConfig.timeRainBow != string.Empty) {
+                    StopCoroutine("CountDownRainBow");
                     TimeSpan timeRainBow = ReadTimestamp(dataConfig.timeRainBow).Subtract(UnbiasedTime.Instance.Now());
                     if (timeRainBow.TotalSeconds > 1) {
                         timeCountRainBow = timeRainBow;
@@ -620,6 +621,7 @@ public partial class GameManager : MonoBehaviour {
                 // The trash can countdown uses the can index stored under "trash", which must be
                 // valid for ThungRac.
                 if (dataConfig.timeThungRac != string.Empty) {
+                    StopCoroutine("CountDownThungRac");
                     TimeSpan timecountThungrac =
                         ReadTimestamp(dataConfig.timeThungRac).Subtract(UnbiasedTime.Instance.Now());
                     if (timecountThungrac.TotalSeconds > 1) {

@@ -36,6 +36,11 @@ public class MissionSaleTests
         Assert.True(gm.rainbowObj.activeSelf);
         Assert.Equal(0, gm.dataConfig.countMission);
         Assert.False(gm.uIControl.rainBowBt.interactable);
+        Engine.Pause(false); // the start's own resume, as player/ sends it
+        Engine.Pause(true);
+        Engine.Pause(false);
+        Engine.Run(2, 1);
+        Assert.Equal("23:59:58", gm.uIControl.txtTimeRainBow.text);
     }
 
     [Fact]
