@@ -17,7 +17,6 @@ public class BoostTests
         Assert.Equal(15, gm.Gem);
         Engine.Run(2, 1);
         Assert.Equal("03:59:58", gm.uIControl.timeThungRactxt.text);
-        Engine.Pause(false); // the start's own resume, as player/ sends it
         Engine.Pause(true);
         Engine.Pause(false);
         Engine.Run(2, 1);

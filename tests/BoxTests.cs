@@ -12,6 +12,7 @@ static class NewGame
         Engine.Log = _ => { };
         Engine.PrefsPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
         GameManager gm = Player.Scene.Build();
+        Engine.Pause(false); // the start's own resume, as player/ sends it
         Engine.Step();
         return gm;
     }

@@ -36,7 +36,6 @@ public class MissionSaleTests
         Assert.True(gm.rainbowObj.activeSelf);
         Assert.Equal(0, gm.dataConfig.countMission);
         Assert.False(gm.uIControl.rainBowBt.interactable);
-        Engine.Pause(false); // the start's own resume, as player/ sends it
         Engine.Pause(true);
         Engine.Pause(false);
         Engine.Run(2, 1);

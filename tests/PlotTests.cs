@@ -166,7 +166,6 @@ public class PlotTests
         Farm.Buy(gm, 1);
         gm.Profit = 0;
         gm.listGroundData.data[0].isAuto = true;
-        Engine.Pause(false);
         Engine.Pause(true);
         Engine.Sleep(3600);
         Engine.Pause(false);
