@@ -665,12 +665,17 @@ public partial class GameManager : MonoBehaviour
                         uIControl.btnShopItem.SetActive(true);
 
                         // The 50000 gold mission reward for step 7 is added to the saved profit
-                        // here, on the first start with earnings during that step.
-                        listGroundData.profit = Profit + 50000;
+                        // here, on the first start with earnings during that step, unless the
+                        // step-8 popup close credited it already.
+                        if (!dataConfig.rewardTur7Paid)
+                        {
+                            dataConfig.rewardTur7Paid = true;
+                            listGroundData.profit = Profit + 50000;
                         
-                        uIControl.ProfitTxt.text = GetTextUnit(Profit + 50000);
-                        uIControl.ProfitinShopTxt.text = GetTextUnit(Profit + 50000);
-                        StartCoroutine(runInitCoin());
+                            uIControl.ProfitTxt.text = GetTextUnit(Profit + 50000);
+                            uIControl.ProfitinShopTxt.text = GetTextUnit(Profit + 50000);
+                            StartCoroutine(runInitCoin());
+                        }
                         uIControl.missionImg.transform.parent.gameObject.SetActive(true);
                         uIControl.txtMissionAnim.Play();
                         uIControl.missionImg.sprite = uIControl.missionIcon[1];

@@ -165,13 +165,18 @@ public partial class GameManager : MonoBehaviour
                 uIControl.btnSetting.SetActive(false);
                 uIControl.btnShopItem.SetActive(true);
 
-                // Step 8 is entered with the 50K reward of step 7 still to be credited here. The
-                // same pattern appears in the step-6 handler below: write the stored profit,
-                // refresh both labels, then animate the coins.
-                listGroundData.profit = Profit + 50000;
-                uIControl.ProfitTxt.text = GetTextUnit(Profit + 50000);
-                uIControl.ProfitinShopTxt.text = GetTextUnit(Profit + 50000);
-                StartCoroutine(runInitCoin());
+                // Step 8 is entered with the 50K reward of step 7 still to be credited here, once:
+                // a start during step 7 may have credited it. The same pattern appears in the
+                // step-6 handler below: write the stored profit, refresh both labels, then
+                // animate the coins.
+                if (!dataConfig.rewardTur7Paid)
+                {
+                    dataConfig.rewardTur7Paid = true;
+                    listGroundData.profit = Profit + 50000;
+                    uIControl.ProfitTxt.text = GetTextUnit(Profit + 50000);
+                    uIControl.ProfitinShopTxt.text = GetTextUnit(Profit + 50000);
+                    StartCoroutine(runInitCoin());
+                }
 
                 uIControl.missionImg.transform.parent.gameObject.SetActive(true);
                 uIControl.txtMissionAnim.Play();

@@ -131,6 +131,7 @@ public class DataConfig
     public bool SunRain100;
     public bool loa100;
     public bool buyFullAds;
+    public bool rewardTur7Paid;
     public double gemPurchase;
     public double gemEran;
     public double gemSpend;

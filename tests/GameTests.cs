@@ -142,6 +142,31 @@ public class GameTests : IDisposable
         Assert.True(ui.highObj.activeSelf);
         Assert.Equal(20200000, gm.Profit);
         Assert.Equal(9, gm.dataConfig.indexTur);
+
+        // The plot-5 pointer, armed above its price, pays on what is left after spending.
+        gm.Profit = gm.priceUnlock[4] + 1;
+        gm.Profit = 1;
+        tur.OnClick();
+        Assert.Equal(1 + 1500000000, gm.Profit);
+        Assert.Equal(10, gm.dataConfig.indexTur);
+    }
+
+    [Fact]
+    public void StepSevenRewardIsCreditedAtOneStartOnly()
+    {
+        GameManager gm = Planted();
+        gm.listGroundData.data[0].isAuto = true;
+        gm.dataConfig.indexTur = 7;
+        gm.Profit = 0;
+        gm = Reopen(60);
+        Assert.Equal(120 + 50000, gm.Profit);
+        gm.getOffline.Close();
+
+        gm = Reopen(60);
+        Assert.Equal(240 + 50000, gm.Profit);
+        gm.dataConfig.indexTur = 8;
+        gm.getOffline.Close();
+        Assert.Equal(240 + 50000, gm.Profit);
     }
 
     [Fact]
