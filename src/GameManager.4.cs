@@ -844,6 +844,7 @@ public partial class GameManager : MonoBehaviour
                 // Triples the chosen product's profit multiplier. Index holds the product index
                 // here.
                 listGroundData.data[str.index].ScaleProfit *= 3;
+                productControl[str.index].GetProfit();
                 break;
             default:
                 // The product is idItem minus 16, and value gives the number of levels to add.

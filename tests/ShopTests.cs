@@ -28,6 +28,24 @@ public class ShopTests
     }
 
     [Fact]
+    public void SeedOffersTripleACropAndTheNextAllProfitOfferIsBoughtWithSeeds()
+    {
+        GameManager gm = Farm.Planted();
+        gm.Seed = 30;
+        gm.OpenShop(0);
+        gm.OpenShopSeed();
+        gm.itemShopItems[gm.listGroundData.itemSeedList.FindIndex(s => s.idItem == 14)].Buy();
+        Assert.Equal(15, gm.Seed);
+        Assert.Equal(2 * 3 * (1 + 15 * 2 / 100.0), gm.listGroundData.data[0].currentProfit, 6);
+
+        gm.itemShopItems[gm.listGroundData.itemSeedList.FindIndex(s => s.idItem == 15)].Buy();
+        StructItemList next = gm.listGroundData.itemSeedList[^1];
+        gm.Seed = 2 * next.price;
+        gm.buyItemSeed(next);
+        Assert.Equal(4, gm.ScaleAllProfit);
+    }
+
+    [Fact]
     public void RefusedPurchaseChangesNothingAndAPaidOneRunsItsCallback()
     {
         GameManager gm = NewGame.Start();
