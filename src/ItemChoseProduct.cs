@@ -26,13 +26,12 @@ public class ItemChoseProduct : MonoBehaviour
     /// </summary>
     public void Init(DataZiggProduct dataZiggProduct, int index)
     {
-        // Null data leaves d unchanged, so a card that was filled earlier keeps its old d and
-        // indexProduct, and ClickMe still acts on them.
+        // Null data clears d, so a card that was filled earlier does nothing on ClickMe.
         if (dataZiggProduct == null)
         { /* Khởi tạo data chưa có */
-            // The SetActive call here only runs when the value is already the one it sets, so the
-            // grid's visibility stays as it was.
-            if (gridLayout.gameObject.activeSelf == false)
+            d = null;
+            // The locked placeholder hides the grid of the product shown before.
+            if (gridLayout.gameObject.activeSelf == true)
             {
                 gridLayout.gameObject.SetActive(false);
             }
@@ -65,9 +64,8 @@ public class ItemChoseProduct : MonoBehaviour
         else
         {
             d = dataZiggProduct;
-            // This branch is the same kind of no-op as above: the grid is only set active when it
-            // already is.
-            if (gridLayout.gameObject.activeSelf == true)
+            // The grid a placeholder hid is shown again.
+            if (gridLayout.gameObject.activeSelf == false)
             {
                 gridLayout.gameObject.SetActive(true);
             }
@@ -391,7 +389,8 @@ public class ItemChoseProduct : MonoBehaviour
     {
         if (dataZiggProduct == null)
         { /* Khởi tạo data chưa có */
-            if (gridLayout.gameObject.activeSelf == false)
+            d = null;
+            if (gridLayout.gameObject.activeSelf == true)
             {
                 gridLayout.gameObject.SetActive(false);
             }
@@ -421,7 +420,7 @@ public class ItemChoseProduct : MonoBehaviour
         else
         {
             d = dataZiggProduct;
-            if (gridLayout.gameObject.activeSelf == true)
+            if (gridLayout.gameObject.activeSelf == false)
             {
                 gridLayout.gameObject.SetActive(true);
             }
@@ -917,7 +916,7 @@ public class ItemChoseProduct : MonoBehaviour
     }
 
     /// <summary>
-    /// Nothing happens until a non-null data has been passed to Init. Index 0 is ignored. Profit is
+    /// Nothing happens while the last Init had no data. Index 0 is ignored. Profit is
     /// reduced without any check against the price, so it can go negative.
     /// </summary>
     public void ClickMe()

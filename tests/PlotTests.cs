@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -71,6 +72,24 @@ public class PlotTests
         Assert.Equal("p10", plot1.baseProduct.idProduct);
         Assert.Equal(50, gm.Profit);
         Assert.Contains(gm.listGroundData.structItemList, s => s.idItem == 0 && s.index == 1);
+    }
+
+    [Fact]
+    public void ChooserCardWithNoCropForThePlotShowsTheLockAndPlantsNothing()
+    {
+        GameManager gm = Farm.Planted();
+        ItemChoseProduct card = gm.choseProductControl.itemChoseProducts[3];
+        gm.GetDatazigg("p03").index = 1;
+        // Content where plot 1 has one crop fewer than the chooser has cards.
+        gm.baseProducts = gm.baseProducts.Where(p => p.idProduct != "p13").ToArray();
+        gm.Profit = gm.priceUnlock[1];
+        gm.productControl[1].OnClickLock();
+
+        Assert.True(card.objLock.activeSelf);
+        Assert.False(card.gridLayout.gameObject.activeSelf);
+        card.ClickMe();
+        Assert.Equal("p00", gm.productControl[0].baseProduct.idProduct);
+        Assert.Equal(gm.priceUnlock[1], gm.Profit);
     }
 
     [Fact]
