@@ -59,7 +59,8 @@ public class MissionUIControl : MonoBehaviour
                 imgAvatar.sprite = NotGoal;
                 imgAvatar.SetNativeSize();
                 // The string form of StartCoroutine is used so that StopCoroutine("CoolDown") in
-                // Close can stop it.
+                // Close, and here before a new one starts, can stop it.
+                StopCoroutine("CoolDown");
                 StartCoroutine("CoolDown");
             }
             reset.SetActive(false);

@@ -119,6 +119,7 @@ public class thungRac : MonoBehaviour
                          GameManager.Instance.Gem += 15;
                          GameManager.Instance.CashEarn += 15;
                     }
+                    GameManager.Instance.CheckMission(11,1);
                     if (PlayerPrefs.GetInt("trash") == 1)
                     {
                          GameManager.Instance.timeCountThungRac =

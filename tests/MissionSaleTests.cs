@@ -84,6 +84,7 @@ public class MissionSaleTests
         card.Ress();
         Assert.Equal(100, gm.dataConfig.listMission[1].baseMission);
         Assert.Equal("1h 0m 0s", card.txtTime.text);
+        gm.OpenMission();
         Engine.Run(3598, 1);
         Assert.Equal("0h 0m 2s", card.txtTime.text);
         Assert.True(card.lockObj.activeSelf);
