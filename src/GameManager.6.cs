@@ -167,7 +167,7 @@ public partial class GameManager : MonoBehaviour
     public void CheckRedDaily()
     {
         // The empty check short-circuits, so ReadTimestamp is never given an empty stamp.
-        if (dataConfig.timeDailybonus == string.Empty || UnbiasedTime.Instance.Now().Day != ReadTimestamp(dataConfig.timeDailybonus).Day)
+        if (dataConfig.timeDailybonus == string.Empty || UnbiasedTime.Instance.Now().Date != ReadTimestamp(dataConfig.timeDailybonus).Date)
         {
             if (!uIControl.notiRedDailyBonus.activeSelf)
             {
@@ -226,11 +226,11 @@ public partial class GameManager : MonoBehaviour
                     uIControl.offRewardObj.SetActive(false);
                 }
             }
-            if (dataConfig.timeDailybonus == string.Empty || UnbiasedTime.Instance.Now().Day != ReadTimestamp(dataConfig.timeDailybonus).Day)
+            if (dataConfig.timeDailybonus == string.Empty || UnbiasedTime.Instance.Now().Date != ReadTimestamp(dataConfig.timeDailybonus).Date)
             {
                 // Slots run from 0 to 23, so the claim button is offered only while a claim is due
-                // and a slot remains.
-                if (dataConfig.indexDailyBonus <= 23)
+                // and a slot remains, or a new month is about to restart them below.
+                if (dataConfig.indexDailyBonus <= 23 || UnbiasedTime.Instance.Now().Month != ReadTimestamp(dataConfig.timeDailybonus).Month)
                 {
                     uIControl.btnClaimDailyBonus.Play("btclaimon");
                 }
@@ -246,7 +246,7 @@ public partial class GameManager : MonoBehaviour
         }
         // The calendar is rebuilt on the first open of the session, and after that only while a
         // claim is due. Otherwise the last built state is left as it is.
-        if (!OpenDaily || (OpenDaily && (dataConfig.timeDailybonus == string.Empty || UnbiasedTime.Instance.Now().Day != ReadTimestamp(dataConfig.timeDailybonus).Day)))
+        if (!OpenDaily || (OpenDaily && (dataConfig.timeDailybonus == string.Empty || UnbiasedTime.Instance.Now().Date != ReadTimestamp(dataConfig.timeDailybonus).Date)))
         {
             OpenDaily = true;
             switch (UnbiasedTime.Instance.Now().Month)
@@ -315,7 +315,7 @@ public partial class GameManager : MonoBehaviour
                     }
                     // Before today's claim, the current slot is today's, so the tomorrow marker
                     // sits on the next slot. It is hidden from index 22 on.
-                    if (dataConfig.timeDailybonus == string.Empty || UnbiasedTime.Instance.Now().Day != ReadTimestamp(dataConfig.timeDailybonus).Day)
+                    if (dataConfig.timeDailybonus == string.Empty || UnbiasedTime.Instance.Now().Date != ReadTimestamp(dataConfig.timeDailybonus).Date)
                     {
                         if (dataConfig.indexDailyBonus >= 22)
                         {
@@ -426,7 +426,7 @@ public partial class GameManager : MonoBehaviour
     /// </summary>
     public void ClampDaily()
     {
-        if (dataConfig.timeDailybonus == string.Empty || UnbiasedTime.Instance.Now().Day != ReadTimestamp(dataConfig.timeDailybonus).Day)
+        if (dataConfig.timeDailybonus == string.Empty || UnbiasedTime.Instance.Now().Date != ReadTimestamp(dataConfig.timeDailybonus).Date)
         {
             if (dataConfig.indexDailyBonus <= 23)
             {
@@ -564,9 +564,11 @@ public partial class GameManager : MonoBehaviour
                         }
                         else
                         {
-                            // A product already at level 4 or above rises one level.
+                            // A product already at level 4 or above rises one level. As at level
+                            // 4, the grid it leaves is filled and the new level's (blue1 when odd,
+                            // blue when even) starts empty.
                             dataConfig.dataZiggProducts[indexData1].index++;
-                            if (dataConfig.dataZiggProducts[indexData1].index - 2 == 0)
+                            if (dataConfig.dataZiggProducts[indexData1].index % 2 == 1)
                             {
 
                                 for (int i = 0; i < dataConfig.dataZiggProducts[indexData1].blue.Length; i++)
