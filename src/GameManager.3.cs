@@ -217,7 +217,7 @@ public partial class GameManager : MonoBehaviour
 
         if (dataConfig.x5Offline)
         {
-            gameObject.SetActive(true);
+            Drone.gameObject.SetActive(true);
         }
 
         // Each case points buttonTur at the next target. Its callback sets indexTur to the

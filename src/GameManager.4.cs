@@ -37,6 +37,11 @@ public partial class GameManager : MonoBehaviour
     /// </summary>
     IEnumerator MoveCountHigh()
     {
+        // The count shows what OutEndHigh pays, so a scaleSun of 0 is read as 2 here too.
+        if (dataConfig.scaleSun == 0)
+        {
+            dataConfig.scaleSun = 2;
+        }
         double valueX = 0;
         for (int i = 0; i < 30; i++)
         {

@@ -323,9 +323,9 @@ public partial class GameManager : MonoBehaviour
                 uIControl.txtAskRain.text = "The pump only works well in 24 hours!";
                 dataConfig.timeClound = WriteTimestamp(UnbiasedTime.Instance.Now().Add(new TimeSpan(24, 0, 0)));
 
-                // Only Hours/Minutes/Seconds are shown, so a 24h span renders as 00:00:00 here.
-                uIControl.rainTimeTxt.text = timeCountCloud.Hours.ToString("00") + ":" + timeCountCloud.Minutes.ToString("00") + ":" + timeCountCloud.Seconds.ToString("00");
-                uIControl.rainTimeOnAskTxt.text = timeCountCloud.Hours.ToString("00") + ":" + timeCountCloud.Minutes.ToString("00") + ":" + timeCountCloud.Seconds.ToString("00");
+                // The total hours are shown, so a 24h span reads 24:00:00.
+                uIControl.rainTimeTxt.text = ((int)timeCountCloud.TotalHours).ToString("00") + ":" + timeCountCloud.Minutes.ToString("00") + ":" + timeCountCloud.Seconds.ToString("00");
+                uIControl.rainTimeOnAskTxt.text = ((int)timeCountCloud.TotalHours).ToString("00") + ":" + timeCountCloud.Minutes.ToString("00") + ":" + timeCountCloud.Seconds.ToString("00");
                 StartCoroutine("CountDownCloud");
             }
             else
@@ -402,8 +402,8 @@ public partial class GameManager : MonoBehaviour
                 uIControl.txtAskLoa.text = "The Speaker only works well in 24 hours!";
                 dataConfig.timeLoa = WriteTimestamp(UnbiasedTime.Instance.Now().Add(new TimeSpan(24, 0, 0)));
 
-                uIControl.loaTimeTxt.text = timeCountLoa.Hours.ToString("00") + ":" + timeCountLoa.Minutes.ToString("00") + ":" + timeCountLoa.Seconds.ToString("00");
-                uIControl.loaTimeOnAskTxt.text = timeCountLoa.Hours.ToString("00") + ":" + timeCountLoa.Minutes.ToString("00") + ":" + timeCountLoa.Seconds.ToString("00");
+                uIControl.loaTimeTxt.text = ((int)timeCountLoa.TotalHours).ToString("00") + ":" + timeCountLoa.Minutes.ToString("00") + ":" + timeCountLoa.Seconds.ToString("00");
+                uIControl.loaTimeOnAskTxt.text = ((int)timeCountLoa.TotalHours).ToString("00") + ":" + timeCountLoa.Minutes.ToString("00") + ":" + timeCountLoa.Seconds.ToString("00");
                 StartCoroutine("CountDownLoa");
             }
             else

@@ -16,7 +16,7 @@ public class GemFly : MonoBehaviour {
             gameObject.SetActive(false);
             // Returns to the pool only after reaching the counter.
             GameManager.Instance.gemFlyList.Add(this);
-            GameManager.Instance.uIControl.coinAnim.Play("scalenhe");
+            GameManager.Instance.uIControl.gemAnim.Play("scalenhe");
         });
 	}
 }

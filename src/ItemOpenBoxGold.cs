@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Gold-box shop entry: shows "Free" with the remaining free count while GameManager.CountGoldBox
-/// is above zero, otherwise the price k in gold.
+/// is above zero, otherwise the price k in gems.
 /// </summary>
 public class ItemOpenBoxGold : MonoBehaviour
 {
@@ -40,6 +40,8 @@ public class ItemOpenBoxGold : MonoBehaviour
             if (!objTien.activeSelf) {
                 objTien.SetActive(true);
             }
+            // The bundle is paid in gems: sprite 0 when Gem covers the price, sprite 1 otherwise.
+            btImg.sprite = GameManager.Instance.uIControl.btShopSpr[k <= GameManager.Instance.Gem ? 0 : 1];
         }
     }
 

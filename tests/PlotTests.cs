@@ -209,8 +209,13 @@ public class PlotTests
         Assert.Equal(DateTime.MinValue, gm.ReadTimestamp(""));
 
         gm.EndShowAdsRain();
+        gm.EndShowAdsLoa();
         gm = Farm.Restart();
         Assert.Equal(2, gm.scaleCloud);
         Assert.True(gm.uIControl.rainCountObj.activeSelf);
+        // Each boost counts down its own time.
+        Engine.Run(2, 1);
+        Assert.Equal("03:59:57", gm.uIControl.rainTimeTxt.text);
+        Assert.Equal("00:59:57", gm.uIControl.loaTimeTxt.text);
     }
 }
