@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using GoSheet;
 using UnityEngine.UI;
 using System.Linq;
 using UnityEngine.Purchasing;

@@ -1,4 +1,3 @@
-using GoSheets;
 using System;
 using System.Collections;
 using System.Collections.Generic;

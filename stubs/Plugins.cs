@@ -158,6 +158,3 @@ namespace UnityEngine.Rendering { internal static class Unused { } }
 namespace UnityEngine.Serialization { internal static class Unused { } }
 namespace DG.Tweening { internal static class Unused { } }
 namespace Spine.Unity { internal static class Unused { } }
-namespace GoSheets { internal static class Unused { } }
-namespace GoSheetAccess { internal static class Unused { } }
-namespace GoSheet { internal static class Unused { } }
