@@ -133,7 +133,7 @@ public partial class GameManager : MonoBehaviour
         double totalSeeds = GetSeedReset();
         Seed += totalSeeds;
         isReset = true;
-        CheckMission(1);
+        CheckMission((int)MissionBase.name.harvest);
         dataConfig.countReset++;
         LogEventReset();
 
@@ -369,7 +369,7 @@ public partial class GameManager : MonoBehaviour
                 uIControl.rainTimeTxt.text = timeCountCloud.Hours.ToString("00") + ":" + timeCountCloud.Minutes.ToString("00") + ":" + timeCountCloud.Seconds.ToString("00");
                 uIControl.rainTimeOnAskTxt.text = timeCountCloud.Hours.ToString("00") + ":" + timeCountCloud.Minutes.ToString("00") + ":" + timeCountCloud.Seconds.ToString("00");
                 StartCoroutine("CountDownCloud");
-                CheckMission(4);
+                CheckMission((int)MissionBase.name.rain);
                 // Any earlier "maybom" reminder is cancelled before scheduling a new one, so only
                 // one reminder exists for the pump.
                 if (PlayerPrefs.GetInt("maybom") != 0)
@@ -437,7 +437,7 @@ public partial class GameManager : MonoBehaviour
 
                     dataConfig.timeLoa = WriteTimestamp(ReadTimestamp(dataConfig.timeLoa).Add(new TimeSpan(1, 0, 0)));
                 }
-                CheckMission(10);
+                CheckMission((int)MissionBase.name.speaker);
                 uIControl.txtAskLoa.text = "View a short video ads to extend Speaker by 1h!";
                 uIControl.loaTimeTxt.text = timeCountLoa.Hours.ToString("00") + ":" + timeCountLoa.Minutes.ToString("00") + ":" + timeCountLoa.Seconds.ToString("00");
                 uIControl.loaTimeOnAskTxt.text = timeCountLoa.Hours.ToString("00") + ":" + timeCountLoa.Minutes.ToString("00") + ":" + timeCountLoa.Seconds.ToString("00");
@@ -585,10 +585,10 @@ public partial class GameManager : MonoBehaviour
     }
     public void InitBox(Transform trs)
     {
-        // Only boxes spawned during the post-harvest reset state count toward mission 6.
+        // Only boxes spawned during the post-harvest reset state count toward the openBox mission.
         if (stateGame == StateGame.reset)
         {
-            CheckMission(6);
+            CheckMission((int)MissionBase.name.openBox);
         }
 
         if (boxFlyList.Count > 0)
@@ -633,7 +633,7 @@ public partial class GameManager : MonoBehaviour
             dataConfig.exp = 0;
             dataConfig.level++;
             uIControl.expControl.Change(dataConfig.level, 0);
-            CheckMission(0);
+            CheckMission((int)MissionBase.name.levelUp);
 
             if (!uIControl.levelUpObj.gameObject.activeSelf)
             {

@@ -362,7 +362,7 @@ public partial class GameManager : MonoBehaviour
                 {
                     checkUpgradeSeed = listGroundData.itemSeedList[0];
                 }
-                CheckMission(5, 1);
+                CheckMission((int)MissionBase.name.openShop, 1);
             }
             shop.SetActive(true);
             ChangeActiveAnimationProduct(false);
@@ -789,14 +789,14 @@ public partial class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Seed counterpart of buyItemGold. It also advances mission 2 by one.
+    /// Seed counterpart of buyItemGold. It also advances the buySeed mission by one.
     /// </summary>
     public void buyItemSeed(StructItemList str)
     {
         Seed -= str.price;
         audioControl.BuySeed();
         uIControl.ShowNoti(0);
-        CheckMission(2, 1);
+        CheckMission((int)MissionBase.name.buySeed, 1);
         switch (str.idItem)
         {
             case 15:

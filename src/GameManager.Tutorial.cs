@@ -848,7 +848,7 @@ public partial class GameManager : MonoBehaviour
             CloseAllPopUp();
             phaogiay.Play();
             totalProfitHigh = 0;
-            CheckMission(3, 1);
+            CheckMission((int)MissionBase.name.party, 1);
             ShowAds = false;
             if (dataConfig.SunRain100)
             {

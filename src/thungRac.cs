@@ -66,7 +66,7 @@ public class thungRac : MonoBehaviour
                          GameManager.Instance.Gem += 15;
                          GameManager.Instance.CashEarn += 15;
                     }
-                    GameManager.Instance.CheckMission(11,1);
+                    GameManager.Instance.CheckMission((int)MissionBase.name.thungRac, 1);
                     // A "trash" value of 1 sets a 2-hour cooldown. Any other value sets 4 hours.
                     // The span is added to the counter's current value, and the saved timestamp is
                     // set from now.
@@ -119,7 +119,7 @@ public class thungRac : MonoBehaviour
                          GameManager.Instance.Gem += 15;
                          GameManager.Instance.CashEarn += 15;
                     }
-                    GameManager.Instance.CheckMission(11,1);
+                    GameManager.Instance.CheckMission((int)MissionBase.name.thungRac, 1);
                     if (PlayerPrefs.GetInt("trash") == 1)
                     {
                          GameManager.Instance.timeCountThungRac =
