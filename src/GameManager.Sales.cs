@@ -63,51 +63,43 @@ public partial class GameManager : MonoBehaviour
                 // 0
                 if (dataConfig.scaleSun == 2)
                 {
-                    int indexList = 1;
-                    checkSale.Add(indexList);
+                    checkSale.Add(1);
                 }
                 // 1
                 if (dataConfig.scaleCloud == 2)
                 {
-                    int indexList = 0;
-                    checkSale.Add(indexList);
+                    checkSale.Add(0);
                 }
                 // 2
                 if (dataConfig.scaleLoa == 2)
                 {
-                    int indexList = 0;
-                    checkSale.Add(indexList);
+                    checkSale.Add(0);
                 }
                 // 3
                 if (listLock.Count > 0)
                 {
-                    int indexList = 2;
-                    checkSale.Add(indexList);
+                    checkSale.Add(2);
                 }
                 // 4
                 if (dataConfig.indexOpenLastGround >= 5)
                 {
                     if (!dataConfig.SunRain100)
                     {
-                        int indexList = 3;
-                        checkSale.Add(indexList);
+                        checkSale.Add(3);
                     }
                     // 5
                     {
-                        int indexList = 4;
-                        checkSale.Add(indexList);
+                        checkSale.Add(4);
                     }
                     // 6
                     {
-                        int indexList = 5;
-                        checkSale.Add(indexList);
+                        checkSale.Add(5);
                     }
                 }
                 // 7
                 if (!dataConfig.buyMonthPack)
                 {
-                    int indexList = 6;
-                    checkSale.Add(indexList);
+                    checkSale.Add(6);
                 }
                 // An empty pool hides the button and leaves indexSale unchanged.
                 if (checkSale.Count == 0)
@@ -251,8 +243,7 @@ public partial class GameManager : MonoBehaviour
                 case 0:
                     if (sale0Scripts == null)
                     {
-                        GameObject a = Instantiate(sale0, uIControl.transform);
-                        sale0Scripts = a.GetComponent<Sale0>();
+                        sale0Scripts = Instantiate(sale0, uIControl.transform).GetComponent<Sale0>();
                     }
                     sale0Scripts.Init();
                     StartCoroutine(sale0Scripts.CountDownTimeSale());
@@ -260,8 +251,7 @@ public partial class GameManager : MonoBehaviour
                 case 1:
                     if (sale1Scripts == null)
                     {
-                        GameObject a = Instantiate(sale1, uIControl.transform);
-                        sale1Scripts = a.GetComponent<Sale1>();
+                        sale1Scripts = Instantiate(sale1, uIControl.transform).GetComponent<Sale1>();
                     }
                     sale1Scripts.Init();
                     StartCoroutine(sale1Scripts.CountDownTimeSale());
@@ -269,8 +259,7 @@ public partial class GameManager : MonoBehaviour
                 case 2:
                     if (sale2Scripts == null)
                     {
-                        GameObject a = Instantiate(sale2, uIControl.transform);
-                        sale2Scripts = a.GetComponent<Sale2>();
+                        sale2Scripts = Instantiate(sale2, uIControl.transform).GetComponent<Sale2>();
                     }
                     // Offers 2 and 5 need idProfitsSale, which was set when the offer was rolled.
                     // It may have been restored from saved data rather than set this session.
@@ -280,8 +269,7 @@ public partial class GameManager : MonoBehaviour
                 case 3:
                     if (sale3Scripts == null)
                     {
-                        GameObject a = Instantiate(sale3, uIControl.transform);
-                        sale3Scripts = a.GetComponent<Sale3>();
+                        sale3Scripts = Instantiate(sale3, uIControl.transform).GetComponent<Sale3>();
                     }
                     sale3Scripts.Init();
                     StartCoroutine(sale3Scripts.CountDownTimeSale());
@@ -289,8 +277,7 @@ public partial class GameManager : MonoBehaviour
                 case 4:
                     if (sale4Scripts == null)
                     {
-                        GameObject a = Instantiate(sale4, uIControl.transform);
-                        sale4Scripts = a.GetComponent<Sale4>();
+                        sale4Scripts = Instantiate(sale4, uIControl.transform).GetComponent<Sale4>();
                     }
                     sale4Scripts.Init();
                     StartCoroutine(sale4Scripts.CountDownTimeSale());
@@ -298,8 +285,7 @@ public partial class GameManager : MonoBehaviour
                 case 5:
                     if (sale5Scripts == null)
                     {
-                        GameObject a = Instantiate(sale5, uIControl.transform);
-                        sale5Scripts = a.GetComponent<Sale5>();
+                        sale5Scripts = Instantiate(sale5, uIControl.transform).GetComponent<Sale5>();
                     }
                     sale5Scripts.Init(dataConfig.idProfitsSale);
                     StartCoroutine(sale5Scripts.CountDownTimeSale());
@@ -307,8 +293,7 @@ public partial class GameManager : MonoBehaviour
                 case 6:
                     if (sale6Scripts == null)
                     {
-                        GameObject a = Instantiate(sale6, uIControl.transform);
-                        sale6Scripts = a.GetComponent<Sale6>();
+                        sale6Scripts = Instantiate(sale6, uIControl.transform).GetComponent<Sale6>();
                     }
                     sale6Scripts.Init();
                     StartCoroutine(sale6Scripts.CountDownTimeSale());
@@ -316,8 +301,7 @@ public partial class GameManager : MonoBehaviour
                 case 7:
                     if (sale7Scripts == null)
                     {
-                        GameObject a = Instantiate(sale7, uIControl.transform);
-                        sale7Scripts = a.GetComponent<Sale7>();
+                        sale7Scripts = Instantiate(sale7, uIControl.transform).GetComponent<Sale7>();
                     }
                     sale7Scripts.Init();
                     StartCoroutine(sale7Scripts.CountDownTimeSale());
@@ -325,8 +309,7 @@ public partial class GameManager : MonoBehaviour
                 case 8:
                     if (sale8Scripts == null)
                     {
-                        GameObject a = Instantiate(sale8, uIControl.transform);
-                        sale8Scripts = a.GetComponent<Sale8>();
+                        sale8Scripts = Instantiate(sale8, uIControl.transform).GetComponent<Sale8>();
                     }
                     sale8Scripts.Init();
                     StartCoroutine(sale8Scripts.CountDownTimeSale());
@@ -334,8 +317,7 @@ public partial class GameManager : MonoBehaviour
                 case 9:
                     if (sale9Scripts == null)
                     {
-                        GameObject a = Instantiate(sale9, uIControl.transform);
-                        sale9Scripts = a.GetComponent<Sale9>();
+                        sale9Scripts = Instantiate(sale9, uIControl.transform).GetComponent<Sale9>();
                     }
                     sale9Scripts.Init();
                     StartCoroutine(sale9Scripts.CountDownTimeSale());
@@ -343,8 +325,7 @@ public partial class GameManager : MonoBehaviour
                 case 10:
                     if (sale10Scripts == null)
                     {
-                        GameObject a = Instantiate(sale10, uIControl.transform);
-                        sale10Scripts = a.GetComponent<Sale10>();
+                        sale10Scripts = Instantiate(sale10, uIControl.transform).GetComponent<Sale10>();
                     }
                     sale10Scripts.Init();
                     StartCoroutine(sale10Scripts.CountDownTimeSale());
@@ -396,28 +377,24 @@ public partial class GameManager : MonoBehaviour
                 // 0
                 if (dataConfig.scaleSun == 2)
                 {
-                    int indexList = 1;
-                    checkSale.Add(indexList);
+                    checkSale.Add(1);
                 }
                 // 1
                 if (dataConfig.scaleCloud == 2)
                 {
-                    int indexList = 0;
-                    checkSale.Add(indexList);
+                    checkSale.Add(0);
                 }
                 // 2
                 if (dataConfig.scaleLoa == 2)
                 {
                     // In this version, scaleLoa adds offer 10 instead of 0. Offers 7, 8 and 9 are
                     // also available here, unlike in CallSale(bool).
-                    int indexList = 10;
-                    checkSale.Add(indexList);
+                    checkSale.Add(10);
                 }
                 // 3
                 if (listLock.Count > 0)
                 {
-                    int indexList = 2;
-                    checkSale.Add(indexList);
+                    checkSale.Add(2);
                 }
                 // 4
                 if (dataConfig.indexOpenLastGround >= 5)
@@ -425,43 +402,36 @@ public partial class GameManager : MonoBehaviour
                     // 4
                     if (!dataConfig.SunRain100)
                     {
-                        int indexList = 3;
-                        checkSale.Add(indexList);
+                        checkSale.Add(3);
                     }
                     // 5
                     {
-                        int indexList = 4;
-                        checkSale.Add(indexList);
+                        checkSale.Add(4);
                     }
                     // 6
                     {
-                        int indexList = 5;
-                        checkSale.Add(indexList);
+                        checkSale.Add(5);
                     }
                 }
                 // 7
                 if (dataConfig.indexOpenLastGround >= 9)
                 {
-                    int indexList = 9;
-                    checkSale.Add(indexList);
+                    checkSale.Add(9);
                 }
                 // 8
                 if (!dataConfig.buyMonthPack)
                 {
-                    int indexList = 6;
-                    checkSale.Add(indexList);
+                    checkSale.Add(6);
                 }
                 // 9
                 if (!dataConfig.x5Offline)
                 {
-                    int indexList = 7;
-                    checkSale.Add(indexList);
+                    checkSale.Add(7);
                 }
                 // 10
                 if (!dataConfig.buyFullAds)
                 {
-                    int indexList = 8;
-                    checkSale.Add(indexList);
+                    checkSale.Add(8);
                 }
 
 
@@ -647,8 +617,7 @@ public partial class GameManager : MonoBehaviour
             case 0:
                 if (sale0Scripts == null)
                 {
-                    GameObject a = Instantiate(sale0, uIControl.transform);
-                    sale0Scripts = a.GetComponent<Sale0>();
+                    sale0Scripts = Instantiate(sale0, uIControl.transform).GetComponent<Sale0>();
                 }
                 sale0Scripts.Init();
                 StartCoroutine(sale0Scripts.CountDownTimeSale());
@@ -656,8 +625,7 @@ public partial class GameManager : MonoBehaviour
             case 1:
                 if (sale1Scripts == null)
                 {
-                    GameObject a = Instantiate(sale1, uIControl.transform);
-                    sale1Scripts = a.GetComponent<Sale1>();
+                    sale1Scripts = Instantiate(sale1, uIControl.transform).GetComponent<Sale1>();
                 }
                 sale1Scripts.Init();
                 StartCoroutine(sale1Scripts.CountDownTimeSale());
@@ -665,8 +633,7 @@ public partial class GameManager : MonoBehaviour
             case 2:
                 if (sale2Scripts == null)
                 {
-                    GameObject a = Instantiate(sale2, uIControl.transform);
-                    sale2Scripts = a.GetComponent<Sale2>();
+                    sale2Scripts = Instantiate(sale2, uIControl.transform).GetComponent<Sale2>();
                 }
                 sale2Scripts.Init(dataConfig.idProfitsSale);
                 StartCoroutine(sale2Scripts.CountDownTimeSale());
@@ -674,8 +641,7 @@ public partial class GameManager : MonoBehaviour
             case 3:
                 if (sale3Scripts == null)
                 {
-                    GameObject a = Instantiate(sale3, uIControl.transform);
-                    sale3Scripts = a.GetComponent<Sale3>();
+                    sale3Scripts = Instantiate(sale3, uIControl.transform).GetComponent<Sale3>();
                 }
                 sale3Scripts.Init();
                 StartCoroutine(sale3Scripts.CountDownTimeSale());
@@ -683,8 +649,7 @@ public partial class GameManager : MonoBehaviour
             case 4:
                 if (sale4Scripts == null)
                 {
-                    GameObject a = Instantiate(sale4, uIControl.transform);
-                    sale4Scripts = a.GetComponent<Sale4>();
+                    sale4Scripts = Instantiate(sale4, uIControl.transform).GetComponent<Sale4>();
                 }
                 sale4Scripts.Init();
                 StartCoroutine(sale4Scripts.CountDownTimeSale());
@@ -692,8 +657,7 @@ public partial class GameManager : MonoBehaviour
             case 5:
                 if (sale5Scripts == null)
                 {
-                    GameObject a = Instantiate(sale5, uIControl.transform);
-                    sale5Scripts = a.GetComponent<Sale5>();
+                    sale5Scripts = Instantiate(sale5, uIControl.transform).GetComponent<Sale5>();
                 }
                 sale5Scripts.Init(dataConfig.idProfitsSale);
                 StartCoroutine(sale5Scripts.CountDownTimeSale());
@@ -701,8 +665,7 @@ public partial class GameManager : MonoBehaviour
             case 6:
                 if (sale6Scripts == null)
                 {
-                    GameObject a = Instantiate(sale6, uIControl.transform);
-                    sale6Scripts = a.GetComponent<Sale6>();
+                    sale6Scripts = Instantiate(sale6, uIControl.transform).GetComponent<Sale6>();
                 }
                 sale6Scripts.Init();
                 StartCoroutine(sale6Scripts.CountDownTimeSale());
@@ -710,8 +673,7 @@ public partial class GameManager : MonoBehaviour
             case 7:
                 if (sale7Scripts == null)
                 {
-                    GameObject a = Instantiate(sale7, uIControl.transform);
-                    sale7Scripts = a.GetComponent<Sale7>();
+                    sale7Scripts = Instantiate(sale7, uIControl.transform).GetComponent<Sale7>();
                 }
                 sale7Scripts.Init();
                 StartCoroutine(sale7Scripts.CountDownTimeSale());
@@ -719,8 +681,7 @@ public partial class GameManager : MonoBehaviour
             case 8:
                 if (sale8Scripts == null)
                 {
-                    GameObject a = Instantiate(sale8, uIControl.transform);
-                    sale8Scripts = a.GetComponent<Sale8>();
+                    sale8Scripts = Instantiate(sale8, uIControl.transform).GetComponent<Sale8>();
                 }
                 sale8Scripts.Init();
                 StartCoroutine(sale8Scripts.CountDownTimeSale());
@@ -728,8 +689,7 @@ public partial class GameManager : MonoBehaviour
             case 9:
                 if (sale9Scripts == null)
                 {
-                    GameObject a = Instantiate(sale9, uIControl.transform);
-                    sale9Scripts = a.GetComponent<Sale9>();
+                    sale9Scripts = Instantiate(sale9, uIControl.transform).GetComponent<Sale9>();
                 }
                 sale9Scripts.Init();
                 StartCoroutine(sale9Scripts.CountDownTimeSale());
@@ -737,8 +697,7 @@ public partial class GameManager : MonoBehaviour
             case 10:
                 if (sale10Scripts == null)
                 {
-                    GameObject a = Instantiate(sale10, uIControl.transform);
-                    sale10Scripts = a.GetComponent<Sale10>();
+                    sale10Scripts = Instantiate(sale10, uIControl.transform).GetComponent<Sale10>();
                 }
                 sale10Scripts.Init();
                 StartCoroutine(sale10Scripts.CountDownTimeSale());
@@ -763,69 +722,58 @@ public partial class GameManager : MonoBehaviour
             // 0
             if (dataConfig.scaleSun == 2)
             {
-                int indexList = 1;
-                checkSale.Add(indexList);
+                checkSale.Add(1);
             }
             // 1
             if (dataConfig.scaleCloud == 2)
             {
-                int indexList = 0;
-                checkSale.Add(indexList);
+                checkSale.Add(0);
             }
             // 2
             if (dataConfig.scaleLoa == 2)
             {
-                int indexList = 10;
-                checkSale.Add(indexList);
+                checkSale.Add(10);
             }
             // 3
             if (listLock.Count > 0)
             {
-                int indexList = 2;
-                checkSale.Add(indexList);
+                checkSale.Add(2);
             }
             // 4
             if (dataConfig.indexOpenLastGround >= 5)
             {
                 if (!dataConfig.SunRain100)
                 {
-                    int indexList = 3;
-                    checkSale.Add(indexList);
+                    checkSale.Add(3);
                 }
                 // 5
                 {
-                    int indexList = 4;
-                    checkSale.Add(indexList);
+                    checkSale.Add(4);
                 }
                 // 6
                 {
-                    int indexList = 5;
-                    checkSale.Add(indexList);
+                    checkSale.Add(5);
                 }
             }
             // 7
             if (dataConfig.indexOpenLastGround >= 9)
             {
-                int indexList = 9;
-                checkSale.Add(indexList);
+                checkSale.Add(9);
             }
             // 8
             if (!dataConfig.buyMonthPack)
             {
-                int indexList = 6;
-                checkSale.Add(indexList);
+                checkSale.Add(6);
             }
             // 9
             if (!dataConfig.x5Offline)
             {
-                int indexList = 7;
-                checkSale.Add(indexList);
+                checkSale.Add(7);
             }
             // 10
             if (!dataConfig.buyFullAds)
             {
-                int indexList = 8;
-                checkSale.Add(indexList);
+                checkSale.Add(8);
             }
 
 
