@@ -547,8 +547,8 @@ public partial class GameManager : MonoBehaviour
         else
         {
             GameObject obj = Instantiate(coinFly, transform);
-            CoinFly coinfly1 = obj.GetComponent<CoinFly>();
-            coinfly1.Init(trs.position);
+            CoinFly coinfly = obj.GetComponent<CoinFly>();
+            coinfly.Init(trs.position);
             return;
         }
     }
@@ -598,8 +598,8 @@ public partial class GameManager : MonoBehaviour
         else
         {
             GameObject obj = Instantiate(boxFly, transform);
-            BoxFly boxfly1 = obj.GetComponent<BoxFly>();
-            boxfly1.Init(trs.position);
+            BoxFly boxfly = obj.GetComponent<BoxFly>();
+            boxfly.Init(trs.position);
         }
     }
 
@@ -612,8 +612,8 @@ public partial class GameManager : MonoBehaviour
         else
         {
             GameObject obj = Instantiate(resetObjFly, transform);
-            ResetObjControl resetObj1 = obj.GetComponent<ResetObjControl>();
-            resetObj1.Init(spr, pos, c);
+            ResetObjControl resetObj = obj.GetComponent<ResetObjControl>();
+            resetObj.Init(spr, pos, c);
         }
     }
 
@@ -666,8 +666,8 @@ public partial class GameManager : MonoBehaviour
             else
             {
                 GameObject obj = Instantiate(expFly, transform);
-                ExpFly expfly1 = obj.GetComponent<ExpFly>();
-                expfly1.Init(trs.position + new Vector3(UnityEngine.Random.Range(-0.8f, 0.8f), UnityEngine.Random.Range(-0.8f, 0.8f), 0));
+                ExpFly expfly = obj.GetComponent<ExpFly>();
+                expfly.Init(trs.position + new Vector3(UnityEngine.Random.Range(-0.8f, 0.8f), UnityEngine.Random.Range(-0.8f, 0.8f), 0));
             }
         }
     }

@@ -540,26 +540,26 @@ public partial class GameManager : MonoBehaviour
 
                         // The last slot grants a level of this month's legend product, chosen the
                         // same way as the preview in ShowDailyBonus.
-                        int indexData1 = GetIndexDataZigg(baseLegendMonth[UnbiasedTime.Instance.Now().Month - 1].idProduct);
+                        int indexData = GetIndexDataZigg(baseLegendMonth[UnbiasedTime.Instance.Now().Month - 1].idProduct);
 
                         // A product at level 3 or lower jumps straight to 4, with all gold entries
                         // set to 1, and is taken off the lock list. A product at level 0 also
                         // counts as a newly unlocked crop.
-                        if (dataConfig.dataZiggProducts[indexData1].index <= 3)
+                        if (dataConfig.dataZiggProducts[indexData].index <= 3)
                         {
-                            if (dataConfig.dataZiggProducts[indexData1].index == 0)
+                            if (dataConfig.dataZiggProducts[indexData].index == 0)
                             {
                                 CountProductUnlock++;
                             }
-                            dataConfig.dataZiggProducts[indexData1].index = 4;
-                            for (int i = 0; i < dataConfig.dataZiggProducts[indexData1].gold.Length; i++)
+                            dataConfig.dataZiggProducts[indexData].index = 4;
+                            for (int i = 0; i < dataConfig.dataZiggProducts[indexData].gold.Length; i++)
                             {
-                                dataConfig.dataZiggProducts[indexData1].gold[i] = 1;
+                                dataConfig.dataZiggProducts[indexData].gold[i] = 1;
                             }
 
-                            if (listLock.Contains(GetBaseProduct(dataConfig.dataZiggProducts[indexData1].idProduct)))
+                            if (listLock.Contains(GetBaseProduct(dataConfig.dataZiggProducts[indexData].idProduct)))
                             {
-                                listLock.Remove(GetBaseProduct(dataConfig.dataZiggProducts[indexData1].idProduct));
+                                listLock.Remove(GetBaseProduct(dataConfig.dataZiggProducts[indexData].idProduct));
                             }
                         }
                         else
@@ -567,22 +567,22 @@ public partial class GameManager : MonoBehaviour
                             // A product already at level 4 or above rises one level. As at level
                             // 4, the grid it leaves is filled and the new level's (blue1 when odd,
                             // blue when even) starts empty.
-                            dataConfig.dataZiggProducts[indexData1].index++;
-                            if (dataConfig.dataZiggProducts[indexData1].index % 2 == 1)
+                            dataConfig.dataZiggProducts[indexData].index++;
+                            if (dataConfig.dataZiggProducts[indexData].index % 2 == 1)
                             {
 
-                                for (int i = 0; i < dataConfig.dataZiggProducts[indexData1].blue.Length; i++)
+                                for (int i = 0; i < dataConfig.dataZiggProducts[indexData].blue.Length; i++)
                                 {
-                                    dataConfig.dataZiggProducts[indexData1].blue[i] = 1;
-                                    dataConfig.dataZiggProducts[indexData1].blue1[i] = 0;
+                                    dataConfig.dataZiggProducts[indexData].blue[i] = 1;
+                                    dataConfig.dataZiggProducts[indexData].blue1[i] = 0;
                                 }
                             }
                             else
                             {
-                                for (int i = 0; i < dataConfig.dataZiggProducts[indexData1].blue.Length; i++)
+                                for (int i = 0; i < dataConfig.dataZiggProducts[indexData].blue.Length; i++)
                                 {
-                                    dataConfig.dataZiggProducts[indexData1].blue[i] = 0;
-                                    dataConfig.dataZiggProducts[indexData1].blue1[i] = 1;
+                                    dataConfig.dataZiggProducts[indexData].blue[i] = 0;
+                                    dataConfig.dataZiggProducts[indexData].blue1[i] = 1;
                                 }
                             }
                         }

@@ -210,8 +210,8 @@ public partial class GameManager : MonoBehaviour
 
         // While timeThungRac still lies ahead of the unbiased clock, the empty idle animation
         // plays. Once it has passed, the full idle plays.
-        TimeSpan tempThungRac = ReadTimestamp(dataConfig.timeThungRac).Subtract(UnbiasedTime.Instance.Now());
-        if (tempThungRac.TotalSeconds <= 0)
+        TimeSpan timeLeft = ReadTimestamp(dataConfig.timeThungRac).Subtract(UnbiasedTime.Instance.Now());
+        if (timeLeft.TotalSeconds <= 0)
         {
             ThungRac[PlayerPrefs.GetInt("trash")].anim.Play("Idle");
         }
@@ -248,8 +248,8 @@ public partial class GameManager : MonoBehaviour
             uIControl.txtGreenTrash.text = "Select";
             PlayerPrefs.SetInt("UnlockTrash2", 1);
         }
-        TimeSpan tempThungRac = ReadTimestamp(dataConfig.timeThungRac).Subtract(UnbiasedTime.Instance.Now());
-        if (tempThungRac.TotalSeconds <= 0)
+        TimeSpan timeLeft = ReadTimestamp(dataConfig.timeThungRac).Subtract(UnbiasedTime.Instance.Now());
+        if (timeLeft.TotalSeconds <= 0)
         {
             ThungRac[PlayerPrefs.GetInt("trash")].anim.Play("Idle");
         }
@@ -738,8 +738,8 @@ public partial class GameManager : MonoBehaviour
             case 1:
                 // Closes value percent of the gap to 100. For example, CutAllTime 40 with value 50
                 // becomes 40 + 60 * 50 / 100 = 70.
-                float temp1 = 100 - CutAllTime;
-                CutAllTime += temp1 * (float)str.value / 100;
+                float cutGap = 100 - CutAllTime;
+                CutAllTime += cutGap * (float)str.value / 100;
                 break;
             case 2:
                 PowerSeedBonus += str.value;
@@ -747,22 +747,22 @@ public partial class GameManager : MonoBehaviour
             case 3:
                 // For this item, value holds a product index rather than an amount. Each purchase
                 // removes 90% of the remaining gap to 100.
-                float temp2 = 100 - (float)listGroundData.data[(int)str.value].saleUpgrade;
-                listGroundData.data[(int)str.value].saleUpgrade += temp2 * 90 / 100;
+                float saleGap = 100 - (float)listGroundData.data[(int)str.value].saleUpgrade;
+                listGroundData.data[(int)str.value].saleUpgrade += saleGap * 90 / 100;
                 break;
             case 4:
                 ScaleAllProfit *= (float)str.value;
-                StructItemList temp = new StructItemList();
+                StructItemList nextItem = new StructItemList();
                 // Adds the next all-profit offer so the chain never runs out. Levels repeat every
                 // 25 purchases, and the price is basePrice * scaleValue^indexItem.
                 int indexItem = listGroundData.maxIndexScaleAllProfit % 25;
-                temp.idItem = baseItemScaleAllProfit.idTypeItem;
-                temp.state = BaseItem.State.gold;
-                temp.price = baseItemScaleAllProfit.basePrice * Math.Pow(baseItemScaleAllProfit.scaleValue, indexItem);
-                temp.value = baseItemScaleAllProfit.level[indexItem];
-                temp.index = listGroundData.maxIndexScaleAllProfit;
+                nextItem.idItem = baseItemScaleAllProfit.idTypeItem;
+                nextItem.state = BaseItem.State.gold;
+                nextItem.price = baseItemScaleAllProfit.basePrice * Math.Pow(baseItemScaleAllProfit.scaleValue, indexItem);
+                nextItem.value = baseItemScaleAllProfit.level[indexItem];
+                nextItem.index = listGroundData.maxIndexScaleAllProfit;
                 listGroundData.maxIndexScaleAllProfit++;
-                listGroundData.structItemList.Add(temp);
+                listGroundData.structItemList.Add(nextItem);
                 for (int i = 0; i < productControl.Length; i++)
                 {
                     productControl[i].GetProfit();
@@ -801,35 +801,35 @@ public partial class GameManager : MonoBehaviour
         {
             case 15:
                 ScaleAllProfit *= (float)str.value;
-                StructItemList temp = new StructItemList();
+                StructItemList nextItem = new StructItemList();
                 // The seed all-profit chain repeats every 13 steps. The exponent skips one step
                 // from index 6 and two from index 10. For example, index 7 in the first block uses
                 // exponent 8.
                 int indexItem = listGroundData.maxIndexScaleAllProfitSeed % 13;
-                temp.idItem = baseScaleAllProfitsSeed.idTypeItem;
-                temp.state = BaseItem.State.seed;
+                nextItem.idItem = baseScaleAllProfitsSeed.idTypeItem;
+                nextItem.state = BaseItem.State.seed;
 
                 if (indexItem < 6)
                 {
                     // The block term reads the gold chain counter, maxIndexScaleAllProfit, divided
                     // by 13.
-                    temp.price = baseItemScaleAllProfit.basePrice * Math.Pow(baseItemScaleAllProfit.scaleValue, 14 * (listGroundData.maxIndexScaleAllProfit / 13) + indexItem);
+                    nextItem.price = baseItemScaleAllProfit.basePrice * Math.Pow(baseItemScaleAllProfit.scaleValue, 14 * (listGroundData.maxIndexScaleAllProfit / 13) + indexItem);
                 }
                 else if (indexItem >= 6 && indexItem < 10)
                 {
-                    temp.price = baseItemScaleAllProfit.basePrice * Math.Pow(baseItemScaleAllProfit.scaleValue, 14 * (listGroundData.maxIndexScaleAllProfit / 13) + indexItem + 1);
+                    nextItem.price = baseItemScaleAllProfit.basePrice * Math.Pow(baseItemScaleAllProfit.scaleValue, 14 * (listGroundData.maxIndexScaleAllProfit / 13) + indexItem + 1);
 
                 }
                 else
                 {
-                    temp.price = baseItemScaleAllProfit.basePrice * Math.Pow(baseItemScaleAllProfit.scaleValue, 14 * (listGroundData.maxIndexScaleAllProfit / 13) + indexItem + 2);
+                    nextItem.price = baseItemScaleAllProfit.basePrice * Math.Pow(baseItemScaleAllProfit.scaleValue, 14 * (listGroundData.maxIndexScaleAllProfit / 13) + indexItem + 2);
 
                 }
 
-                temp.value = baseItemScaleAllProfit.level[indexItem];
-                temp.index = listGroundData.maxIndexScaleAllProfitSeed;
+                nextItem.value = baseItemScaleAllProfit.level[indexItem];
+                nextItem.index = listGroundData.maxIndexScaleAllProfitSeed;
                 listGroundData.maxIndexScaleAllProfitSeed++;
-                listGroundData.itemSeedList.Add(temp);
+                listGroundData.itemSeedList.Add(nextItem);
                 for (int i = 0; i < productControl.Length; i++)
                 {
                     productControl[i].GetProfit();
@@ -839,10 +839,10 @@ public partial class GameManager : MonoBehaviour
                 PowerSeedBonus += str.value;
                 break;
             case 25:
-                float temp2 = 100 - (float)listGroundData.data[(int)str.value].saleUpgrade;
+                float saleGap = 100 - (float)listGroundData.data[(int)str.value].saleUpgrade;
                 // Closes 20% of the remaining sale-upgrade gap for the product whose index is held
                 // in value.
-                listGroundData.data[(int)str.value].saleUpgrade += temp2 * 20 / 100;
+                listGroundData.data[(int)str.value].saleUpgrade += saleGap * 20 / 100;
                 break;
             case 14:
                 // Triples the chosen product's profit multiplier. Index holds the product index

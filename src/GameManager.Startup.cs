@@ -252,51 +252,51 @@ public partial class GameManager : MonoBehaviour
     {
         //unlock data khi mua ground
         //auto 
-        StructItemList structItemList = new StructItemList();
-        structItemList.idItem = baseItemAuto.idTypeItem;
-        structItemList.state = BaseItem.State.gold;
-        structItemList.index = index;
-        structItemList.price = baseItemAuto.startlevelPrice[index];
-        structItemList.value = baseItemAuto.startlevelValueItem[index];
-        listGroundData.structItemList.Add(structItemList);
+        StructItemList autoItem = new StructItemList();
+        autoItem.idItem = baseItemAuto.idTypeItem;
+        autoItem.state = BaseItem.State.gold;
+        autoItem.index = index;
+        autoItem.price = baseItemAuto.startlevelPrice[index];
+        autoItem.value = baseItemAuto.startlevelValueItem[index];
+        listGroundData.structItemList.Add(autoItem);
         // salaupgrade
-        StructItemList structItemList1 = new StructItemList();
-        structItemList1.idItem = baseItemSaleUpgrade.idTypeItem;
-        structItemList1.state = BaseItem.State.gold;
+        StructItemList saleUpgradeItem = new StructItemList();
+        saleUpgradeItem.idItem = baseItemSaleUpgrade.idTypeItem;
+        saleUpgradeItem.state = BaseItem.State.gold;
         // The sale-upgrade index is the truncated value from the table, not the plot index.
-        structItemList1.index = (int)baseItemSaleUpgrade.startlevelValueItem[index];
-        structItemList1.price = baseItemSaleUpgrade.startlevelPrice[index];
-        structItemList1.value = baseItemSaleUpgrade.startlevelValueItem[index];
-        listGroundData.structItemList.Add(structItemList1);
+        saleUpgradeItem.index = (int)baseItemSaleUpgrade.startlevelValueItem[index];
+        saleUpgradeItem.price = baseItemSaleUpgrade.startlevelPrice[index];
+        saleUpgradeItem.value = baseItemSaleUpgrade.startlevelValueItem[index];
+        listGroundData.structItemList.Add(saleUpgradeItem);
         // profic per ground
         for (int j = 0; j < baseItemScale1Profit[index].level.Length; j++)
         {
-            StructItemList structItemList2 = new StructItemList();
-            structItemList2.idItem = baseItemScale1Profit[index].idTypeItem;
-            structItemList2.state = BaseItem.State.gold;
-            structItemList2.index = index;
-            structItemList2.price = baseItemScale1Profit[index].basePrice * Math.Pow(baseItemScale1Profit[index].scaleValue, j);
-            structItemList2.value = baseItemScale1Profit[index].level[j];
-            listGroundData.structItemList.Add(structItemList2);
+            StructItemList profitItem = new StructItemList();
+            profitItem.idItem = baseItemScale1Profit[index].idTypeItem;
+            profitItem.state = BaseItem.State.gold;
+            profitItem.index = index;
+            profitItem.price = baseItemScale1Profit[index].basePrice * Math.Pow(baseItemScale1Profit[index].scaleValue, j);
+            profitItem.value = baseItemScale1Profit[index].level[j];
+            listGroundData.structItemList.Add(profitItem);
         }
 
-        StructItemList structItemList22 = new StructItemList();
-        structItemList22.idItem = baseItemScale1Profit[index].idTypeItem;
-        structItemList22.state = BaseItem.State.gold;
-        structItemList22.index = index;
-        structItemList22.price = baseItemScale1Profit[index].startlevelPrice[0];
-        structItemList22.value = baseItemScale1Profit[index].startlevelValueItem[0];
-        listGroundData.structItemList.Add(structItemList22);
+        StructItemList startProfitItem = new StructItemList();
+        startProfitItem.idItem = baseItemScale1Profit[index].idTypeItem;
+        startProfitItem.state = BaseItem.State.gold;
+        startProfitItem.index = index;
+        startProfitItem.price = baseItemScale1Profit[index].startlevelPrice[0];
+        startProfitItem.value = baseItemScale1Profit[index].startlevelValueItem[0];
+        listGroundData.structItemList.Add(startProfitItem);
         // The gold list is sorted before the seed entries are added. The seed list is sorted
         // separately further down.
         listGroundData.structItemList.Sort();
-        StructItemList structItemList3 = new StructItemList();
-        structItemList3.idItem = baseSaleUpgradeSeed.idTypeItem;
-        structItemList3.state = BaseItem.State.seed;
-        structItemList3.index = (int)baseSaleUpgradeSeed.startlevelValueItem[index];
-        structItemList3.price = baseSaleUpgradeSeed.startlevelPrice[index];
-        structItemList3.value = baseSaleUpgradeSeed.startlevelValueItem[index];
-        listGroundData.itemSeedList.Add(structItemList3);
+        StructItemList saleUpgradeSeedItem = new StructItemList();
+        saleUpgradeSeedItem.idItem = baseSaleUpgradeSeed.idTypeItem;
+        saleUpgradeSeedItem.state = BaseItem.State.seed;
+        saleUpgradeSeedItem.index = (int)baseSaleUpgradeSeed.startlevelValueItem[index];
+        saleUpgradeSeedItem.price = baseSaleUpgradeSeed.startlevelPrice[index];
+        saleUpgradeSeedItem.value = baseSaleUpgradeSeed.startlevelValueItem[index];
+        listGroundData.itemSeedList.Add(saleUpgradeSeedItem);
 
         // Only the x3 profit rows whose value truncates to this plot index are added. Each one has
         // a fixed value of 3.
@@ -305,25 +305,25 @@ public partial class GameManager : MonoBehaviour
             if ((int)basex31Profits.startlevelValueItem[j] == index)
             {
 
-                StructItemList structItemList4 = new StructItemList();
-                structItemList4.idItem = basex31Profits.idTypeItem;
-                structItemList4.state = BaseItem.State.seed;
-                structItemList4.index = (int)basex31Profits.startlevelValueItem[j];
-                structItemList4.price = basex31Profits.startlevelPrice[j];
-                structItemList4.value = 3;
-                listGroundData.itemSeedList.Add(structItemList4);
+                StructItemList x3ProfitItem = new StructItemList();
+                x3ProfitItem.idItem = basex31Profits.idTypeItem;
+                x3ProfitItem.state = BaseItem.State.seed;
+                x3ProfitItem.index = (int)basex31Profits.startlevelValueItem[j];
+                x3ProfitItem.price = basex31Profits.startlevelPrice[j];
+                x3ProfitItem.value = 3;
+                listGroundData.itemSeedList.Add(x3ProfitItem);
             }
         }
 
         for (int i = 0; i < baseupgradeProfit[index].startlevelPrice.Length; i++)
         {
-            StructItemList structItemList4 = new StructItemList();
-            structItemList4.idItem = baseupgradeProfit[index].idTypeItem;
-            structItemList4.state = BaseItem.State.seed;
-            structItemList4.index = i;
-            structItemList4.price = baseupgradeProfit[index].startlevelPrice[i];
-            structItemList4.value = baseupgradeProfit[index].startlevelValueItem[i];
-            listGroundData.itemSeedList.Add(structItemList4);
+            StructItemList upgradeProfitItem = new StructItemList();
+            upgradeProfitItem.idItem = baseupgradeProfit[index].idTypeItem;
+            upgradeProfitItem.state = BaseItem.State.seed;
+            upgradeProfitItem.index = i;
+            upgradeProfitItem.price = baseupgradeProfit[index].startlevelPrice[i];
+            upgradeProfitItem.value = baseupgradeProfit[index].startlevelValueItem[i];
+            listGroundData.itemSeedList.Add(upgradeProfitItem);
         }
         listGroundData.itemSeedList.Sort();
         // Upgrade availability is checked again because new entries were just added.
@@ -512,14 +512,14 @@ public partial class GameManager : MonoBehaviour
         // reinitialised empty and the harvest season screen is shown.
         if (!isReset)
         {
-            double pro = 0;
+            double profit = 0;
             for (int i = 0; i < listGroundData.data.Count; i++)
             {
                 // Plots with a product level above 0 return earnings for the offline time.
                 // x5Offline multiplies that time by 5, so 10800 s becomes 54000 s.
                 if (listGroundData.data[i].levelProduct > 0)
                 {
-                    pro += productControl[i].Init(listGroundData.data[i].idProduct, timeGetOffline * (dataConfig.x5Offline ? 5 : 1));
+                    profit += productControl[i].Init(listGroundData.data[i].idProduct, timeGetOffline * (dataConfig.x5Offline ? 5 : 1));
                 }
                 else
                 {
@@ -532,16 +532,16 @@ public partial class GameManager : MonoBehaviour
             // The offline popup and the per-step tutorial UI are only set up when something was
             // earned offline. With no earnings, the sale offer is tried and the offline screen is
             // closed if no sale is shown.
-            if (pro > 0)
+            if (profit > 0)
             {
                 uIControl.gameplayObj.SetActive(false);
                 uIControl.obj.SetActive(false);
                 CloseAllPopUp();
-                getOffline.Init(pro);
+                getOffline.Init(profit);
                 // Offline earnings are added to both the config totals and the ground data totals,
                 // and the open counters go up once per start with earnings.
-                dataConfig.timeOffline += pro;
-                listGroundData.timeOffline += pro;
+                dataConfig.timeOffline += profit;
+                listGroundData.timeOffline += profit;
                 dataConfig.countStartTime++;
                 listGroundData.timeOpen++;
                 LogEventOpenGame();

@@ -895,12 +895,12 @@ public partial class GameManager : MonoBehaviour
     /// </summary>
     IEnumerator OutHigh()
     {
-        int cou = 20;
+        int secondsLeft = 20;
         for (int i = 0; i < 20; i++)
         {
             yield return new WaitForSeconds(1);
-            cou--;
-            uIControl.txtTimeHigh.text = cou + " s";
+            secondsLeft--;
+            uIControl.txtTimeHigh.text = secondsLeft + " s";
         }
         
         phaogiay.Play();

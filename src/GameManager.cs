@@ -488,9 +488,9 @@ public partial class GameManager : MonoBehaviour {
     /// The per second label is the sum over all plots. It is 0/s when there are none.
     /// </summary>
     public void ShowProfitsPerSeconds() {
-        double profitPerSceond = 0;
-        for (int i = 0; i < productControl.Length; i++) profitPerSceond += productControl[i].GetProfitPerSeconds();
-        uIControl.txtProfitsPerSeconds.text = GetTextUnit(profitPerSceond) + "/s";
+        double profitPerSecond = 0;
+        for (int i = 0; i < productControl.Length; i++) profitPerSecond += productControl[i].GetProfitPerSeconds();
+        uIControl.txtProfitsPerSeconds.text = GetTextUnit(profitPerSecond) + "/s";
     }
 
     private void OnApplicationPause(bool pause) {
@@ -527,11 +527,11 @@ public partial class GameManager : MonoBehaviour {
                 // time, not from the coroutine's own count.
                 if (dataConfig.timeClound != string.Empty && timeCountCloud != TimeSpan.Zero) {
                     StopCoroutine("CountDownCloud");
-                    TimeSpan timecountCloud = ReadTimestamp(dataConfig.timeClound).Subtract(UnbiasedTime.Instance.Now());
+                    TimeSpan timeLeft = ReadTimestamp(dataConfig.timeClound).Subtract(UnbiasedTime.Instance.Now());
                     // One second or less left is treated as expired, so a countdown never starts
                     // at 00:00.
-                    if (timecountCloud.TotalSeconds > 1) {
-                        timeCountCloud = timecountCloud;
+                    if (timeLeft.TotalSeconds > 1) {
+                        timeCountCloud = timeLeft;
                         uIControl.rainCountObj.SetActive(true);
                         uIControl.rainCountObjOnAsk.SetActive(true);
                         // A saved multiplier of 0 falls back to 2.
@@ -564,9 +564,9 @@ public partial class GameManager : MonoBehaviour {
                 // running, expire at one second or less, and use 2 when the saved scale is 0.
                 if (dataConfig.timeLoa != string.Empty && timeCountLoa != TimeSpan.Zero) {
                     StopCoroutine("CountDownLoa");
-                    TimeSpan timecountLoa = ReadTimestamp(dataConfig.timeLoa).Subtract(UnbiasedTime.Instance.Now());
-                    if (timecountLoa.TotalSeconds > 1) {
-                        timeCountLoa = timecountLoa;
+                    TimeSpan timeLeft = ReadTimestamp(dataConfig.timeLoa).Subtract(UnbiasedTime.Instance.Now());
+                    if (timeLeft.TotalSeconds > 1) {
+                        timeCountLoa = timeLeft;
                         uIControl.loaCountObj.SetActive(true);
                         uIControl.loaCountObjAsk.SetActive(true);
                         if (dataConfig.scaleLoa == 0) dataConfig.scaleLoa = 2;
@@ -596,9 +596,9 @@ public partial class GameManager : MonoBehaviour {
                 // stopped first, and its multiplier is fixed at 3.
                 if (dataConfig.timeRainBow != string.Empty) {
                     StopCoroutine("CountDownRainBow");
-                    TimeSpan timeRainBow = ReadTimestamp(dataConfig.timeRainBow).Subtract(UnbiasedTime.Instance.Now());
-                    if (timeRainBow.TotalSeconds > 1) {
-                        timeCountRainBow = timeRainBow;
+                    TimeSpan timeLeft = ReadTimestamp(dataConfig.timeRainBow).Subtract(UnbiasedTime.Instance.Now());
+                    if (timeLeft.TotalSeconds > 1) {
+                        timeCountRainBow = timeLeft;
                         uIControl.txtTimeRainBow.text = timeCountRainBow.Hours.ToString("00") + ":" +
                                                         timeCountRainBow.Minutes.ToString("00") + ":" +
                                                         timeCountRainBow.Seconds.ToString("00");
@@ -622,10 +622,10 @@ public partial class GameManager : MonoBehaviour {
                 // valid for ThungRac.
                 if (dataConfig.timeThungRac != string.Empty) {
                     StopCoroutine("CountDownThungRac");
-                    TimeSpan timecountThungrac =
+                    TimeSpan timeLeft =
                         ReadTimestamp(dataConfig.timeThungRac).Subtract(UnbiasedTime.Instance.Now());
-                    if (timecountThungrac.TotalSeconds > 1) {
-                        timeCountThungRac = timecountThungrac;
+                    if (timeLeft.TotalSeconds > 1) {
+                        timeCountThungRac = timeLeft;
                         uIControl.timeThungRactxt.gameObject.SetActive(true);
                         ThungRac[PlayerPrefs.GetInt("trash")].anim.Play("Idle ko rac");
                         ThungRac[PlayerPrefs.GetInt("trash")].anim.SetInteger("type", 1);
@@ -648,13 +648,13 @@ public partial class GameManager : MonoBehaviour {
                 // example, 3 hours away gives 10800 s, and 54000 s when x5Offline is set.
                 double totalSecond = 0f;
                 if (listGroundData.lastTime != string.Empty) {
-                    TimeSpan _timeOffline = UnbiasedTime.Instance.Now().Subtract(ReadTimestamp(listGroundData.lastTime));
-                    if (_timeOffline.TotalSeconds < 60)
+                    TimeSpan timeOffline = UnbiasedTime.Instance.Now().Subtract(ReadTimestamp(listGroundData.lastTime));
+                    if (timeOffline.TotalSeconds < 60)
                         totalSecond = 0;
-                    else if (_timeOffline.TotalHours > 8)
+                    else if (timeOffline.TotalHours > 8)
                         totalSecond = 28800;
                     else
-                        totalSecond = _timeOffline.TotalSeconds;
+                        totalSecond = timeOffline.TotalSeconds;
                 }
 
                 // No offline payout is given while in the reset or high states.
