@@ -13,21 +13,21 @@ public class ChoseProductControl : MonoBehaviour
         gameObject.SetActive(true);
         GameManager.Instance.uIControl.obj.SetActive(false);
         GameManager.Instance.uIControl.gameplayObj.SetActive(false);
-        int m = 0;
+        int slot = 0;
         for (int i = 0; i < GameManager.Instance.baseProducts.Length; i++) {
             if (GameManager.Instance.baseProducts[i].indexGround == index) {
-                itemChoseProducts[m].Init(GameManager.Instance.GetDatazigg(GameManager.Instance.baseProducts[i].idProduct));
-                m++;
+                itemChoseProducts[slot].Init(GameManager.Instance.GetDatazigg(GameManager.Instance.baseProducts[i].idProduct));
+                slot++;
                 // Stops once every slot is filled, so products beyond the slot count for this
                 // ground are not shown.
-                if (m >= itemChoseProducts.Length) {
+                if (slot >= itemChoseProducts.Length) {
                     break;
                 }
             }
         }
         // Slots left unfilled get null so stale products from an earlier ground are cleared.
-        if (m < itemChoseProducts.Length) {
-            for (int i = m; i < itemChoseProducts.Length; i++) {
+        if (slot < itemChoseProducts.Length) {
+            for (int i = slot; i < itemChoseProducts.Length; i++) {
                 itemChoseProducts[i].Init((DataZiggProduct)null);
             }
         }

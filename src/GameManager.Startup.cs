@@ -789,7 +789,7 @@ public partial class GameManager : MonoBehaviour
         CheckRedDaily();
         // The exp bar fill is exp / (40 * (2 * level - 1)). For example, level 3 needs 200, so 50
         // exp fills a quarter of the bar.
-        uIControl.expControl.Change(dataConfig.level,(float)( (double)dataConfig.exp / (40 * (2 * (double)dataConfig.level - 1))));
+        uIControl.expControl.Change(dataConfig.level,(float)(dataConfig.exp / (40 * (2 * dataConfig.level - 1))));
         CheckactiveReset();
         // The mission button appears only once the last opened plot index reaches 6.
         if ( dataConfig.indexOpenLastGround >= 6 )

@@ -17,13 +17,13 @@ public class GetOffline : MonoBehaviour
     /// button and shows only collect.
     /// </summary>
     bool isdouble = false;
-    public void Init(double pr)
+    public void Init(double profit)
     {
         GameManager.Instance.ChangeActiveAnimationProduct(false);
         gameObject.SetActive(true);
-        txtProfit.text = GameManager.Instance.GetTextUnit(pr);
-        // The doubled label is computed from pr, so it always shows exactly twice the base amount.
-        txtProfitx2.text = GameManager.Instance.GetTextUnit(pr * 2);
+        txtProfit.text = GameManager.Instance.GetTextUnit(profit);
+        // The doubled label is computed from profit, so it always shows exactly twice the base amount.
+        txtProfitx2.text = GameManager.Instance.GetTextUnit(profit * 2);
         if (AdsControl.Instance.IsReady() && !isdouble)
         {
             doubleAds.SetActive(true);
@@ -64,16 +64,16 @@ public class GetOffline : MonoBehaviour
     }
 
     /// <summary>
-    /// EndAds shows the amount it is given, dble, as the profit text, and does not double it
+    /// EndAds shows the amount it is given, profit, as the profit text, and does not double it
     /// itself.
     /// </summary>
-    public void EndAds(double dble)
+    public void EndAds(double profit)
     {
         isdouble = true;
         doubleAds.SetActive(false);
         adsLoad.SetActive(false);
         collect.SetActive(true);
-        txtProfit.text = GameManager.Instance.GetTextUnit(dble);
+        txtProfit.text = GameManager.Instance.GetTextUnit(profit);
     }
 
     public void Close()

@@ -12,7 +12,7 @@ public class ItemOpenBox : MonoBehaviour
     public Text txtPrice,txtFreeCount;
     public GameObject objTien;
     public GameObject freeObj;
-    private double k;
+    private double price;
 
     public void Init()
     {
@@ -41,11 +41,11 @@ public class ItemOpenBox : MonoBehaviour
             // The price is 1e19 * 3^countOpenBox, so it triples with each opening. For example, 2
             // openings cost 9e19. It is a double, so at very large counts it reaches Infinity
             // instead of throwing.
-            k = Math.Pow(10, 19) * Math.Pow(3, GameManager.Instance.dataConfig.countOpenBox);
-            txtPrice.text = GameManager.Instance.GetTextUnit(k);
+            price = Math.Pow(10, 19) * Math.Pow(3, GameManager.Instance.dataConfig.countOpenBox);
+            txtPrice.text = GameManager.Instance.GetTextUnit(price);
             // The button uses sprite 0 when Profit covers the price and sprite 1 otherwise. Init
             // has to be called again after Profit changes for the sprite to update.
-            if (k <= GameManager.Instance.Profit)
+            if (price <= GameManager.Instance.Profit)
             {
                 btImg.sprite = GameManager.Instance.uIControl.btShopSpr[0];
             }

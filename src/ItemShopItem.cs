@@ -14,7 +14,7 @@ public class ItemShopItem : MonoBehaviour
     public Text desTxt, priceTxt;
     public StructItemList structItem;
     public Button bt;
-    BaseItem v;
+    BaseItem baseItem;
     BaseItem.State stateBase;
 
     /// <summary>
@@ -145,7 +145,7 @@ public class ItemShopItem : MonoBehaviour
     /// enables the button for them.
     /// </summary>
     public void Init(BaseItem b,BaseItem.State state) {
-        v = b;
+        baseItem = b;
         structItem = null;
         switch (state) {
             case BaseItem.State.gem:
@@ -314,22 +314,22 @@ public class ItemShopItem : MonoBehaviour
             case BaseItem.State.gem:
                 // Without enough gems, the shortage panel opens and a "_no_cash" event is logged
                 // under the item name.
-                if (v.basePrice <= GameManager.Instance.Gem)
+                if (baseItem.basePrice <= GameManager.Instance.Gem)
                 {
-                    GameManager.Instance.BuyItemGem(v.idTypeItem);
-                        GameManager.Instance.nameCashClick = v.name;
+                    GameManager.Instance.BuyItemGem(baseItem.idTypeItem);
+                        GameManager.Instance.nameCashClick = baseItem.name;
                 }
                 else
                 {
                     GameManager.Instance.OpenThieuGem();
                         // send complete event for no cash in GemPanel
-                        GameManager.Instance.LogEventClickTabCash(v.name, v.name + "_no_cash");
+                        GameManager.Instance.LogEventClickTabCash(baseItem.name, baseItem.name + "_no_cash");
                 }
                 break;
             case BaseItem.State.iap:
                 // Each offer type maps to a fixed store product id string, logged under its own
                 // event name; types outside these six do nothing.
-                switch (v.idTypeItem)
+                switch (baseItem.idTypeItem)
                 {
                     case (int)TypeItemOffer.catTray:
                         IapControl.Instance.BuyProductID("cattray");

@@ -16,9 +16,9 @@ public class MissionUIControl : MonoBehaviour
     public Animation anim;
     int index;
     public Sprite NotGoal;
-    public void Init(int inde)
+    public void Init(int slot)
     {
-        index = inde;
+        index = slot;
         if (gameObject.activeInHierarchy)
         {
             anim.Play();

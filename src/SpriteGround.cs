@@ -7,13 +7,13 @@ public class SpriteGround : MonoBehaviour
     public ParticleSystem par;
 
     /// <summary>
-    /// A null x keeps the animator that is already assigned.
+    /// A null productObj keeps the animator that is already assigned.
     /// </summary>
-    public void Init(GameObject x)
+    public void Init(GameObject productObj)
     {
-        if (x != null)
+        if (productObj != null)
         {
-            animator = x.GetComponentInChildren<Animator>();
+            animator = productObj.GetComponentInChildren<Animator>();
         }
         par.gameObject.SetActive(false);
     }

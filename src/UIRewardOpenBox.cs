@@ -18,7 +18,7 @@ public class UIRewardOpenBox : MonoBehaviour
     /// <summary>
     /// Holds the tier from the last Change call so that ActiveProduct plays the matching sound.
     /// </summary>
-    private int indexAdui;
+    private int indexAudio;
 
     /// <summary>
     /// index is the piece's cell in the grid. indexBox must be in range for boxSpr.
@@ -68,7 +68,7 @@ public class UIRewardOpenBox : MonoBehaviour
         switch (isUpgrade ? d.index - 1 : d.index)
         {
             case 0:
-                indexAdui = 0;
+                indexAudio = 0;
                 // index / 2 is integer division, so rows step by 0.5. Index 3 gives offset (0.5,
                 // 0.5).
                 material.SetTextureOffset("_MainTex", new Vector2(index % 2 * 0.5f, index / 2 * 0.5f));
@@ -77,14 +77,14 @@ public class UIRewardOpenBox : MonoBehaviour
                 break;
 
             case 1:
-                indexAdui = 1;
+                indexAudio = 1;
                 material.SetTextureOffset("_MainTex", new Vector2(index % 2 * 0.5f, index / 2 * 0.5f));
                 material.SetTextureScale("_MainTex", new Vector2(0.5f, 0.5f));
                 bg.color = GameManager.Instance.frameColor[1];
                 break;
 
             case 2:
-                indexAdui = 2;
+                indexAudio = 2;
                 material.SetTextureOffset("_MainTex",
                     new Vector2((index % 3) / 3f, (index / 3) / 3f));
                 material.SetTextureScale("_MainTex", new Vector2(0.33333333f, 0.33333333f));
@@ -92,7 +92,7 @@ public class UIRewardOpenBox : MonoBehaviour
                 break;
 
             case 3:
-                indexAdui = 3;
+                indexAudio = 3;
                 material.SetTextureOffset("_MainTex",
                     new Vector2((index % 3) / 3f, (index / 3) / 3f));
                 material.SetTextureScale("_MainTex", new Vector2(0.33333333f, 0.33333333f));
@@ -100,7 +100,7 @@ public class UIRewardOpenBox : MonoBehaviour
                 break;
 
             case 4:
-                indexAdui = 4;
+                indexAudio = 4;
                 material.SetTextureOffset("_MainTex",
                     new Vector2((index % 4) / 4f, (index / 4) / 4f));
                 material.SetTextureScale("_MainTex", new Vector2(0.25f, 0.25f));
@@ -109,7 +109,7 @@ public class UIRewardOpenBox : MonoBehaviour
             // Tiers 5 and up keep sound index 4. Odd tiers use frameColor[5] and even tiers use
             // frameColor[4], so frameColor needs at least six entries.
             default:
-                indexAdui = 4;
+                indexAudio = 4;
                 material.SetTextureOffset("_MainTex",
                     new Vector2((index % 4) / 4f, (index / 4) / 4f));
                 material.SetTextureScale("_MainTex", new Vector2(0.25f, 0.25f));
@@ -132,7 +132,7 @@ public class UIRewardOpenBox : MonoBehaviour
     public void ActiveProduct()
     {
        par.Stop();
-       GameManager.Instance.audioControl.OpenPiece(indexAdui);
+       GameManager.Instance.audioControl.OpenPiece(indexAudio);
     }
 
     public void Close()

@@ -7,8 +7,8 @@ public class testIconSale : MonoBehaviour
     {
         // Range(0, 100) yields 0 to 99, so each icon has an even chance. The pick is written to
         // "icon" on every enable.
-        int a = Random.Range(0, 100);
-        if (a < 50)
+        int roll = Random.Range(0, 100);
+        if (roll < 50)
         {
             spr1.SetActive(true);
             spr2.SetActive(false);
