@@ -652,10 +652,7 @@ public partial class GameManager : MonoBehaviour
 
         else
         {
-            // The cast to float wraps the whole division, so if exp and level are integer fields
-            // the quotient is truncated first and the bar only shows 0 until the level-up branch
-            // runs.
-            uIControl.expControl.Change((float)(dataConfig.exp / ((40 * (2 * dataConfig.level - 1)))));
+            uIControl.expControl.Change((float)(dataConfig.exp / (40 * (2 * dataConfig.level - 1))));
         }        
         for (int i = 0; i < countExp; i++)
         {

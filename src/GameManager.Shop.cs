@@ -923,9 +923,9 @@ public partial class GameManager : MonoBehaviour
                 Gem -= baseItemGem[1].basePrice;
                 CashSpend += baseItemGem[1].basePrice;
                 // Grants the same seed amount a reset would give at this moment.
-                double tempSeedReward = GetSeedReset();
-                Seed += tempSeedReward;
-                uIControl.ShowNoti(uIControl.likeSpr, GetTextUnit(tempSeedReward) + " seed stasted", 0);
+                double seedReward = GetSeedReset();
+                Seed += seedReward;
+                uIControl.ShowNoti(uIControl.likeSpr, GetTextUnit(seedReward) + " seed stasted", 0);
                 break;
             case 28:
                 Gem -= baseItemGem[2].basePrice;
@@ -1036,8 +1036,8 @@ public partial class GameManager : MonoBehaviour
             audioControl.OpenButtonNormal();
             audioControl.Discover(0);
             uIControl.obj.SetActive(false);
-            double tempSeedReset = GetSeedReset();
-            uIControl.totalSeedReset.text = GetTextUnit(tempSeedReset);
+            double totalSeeds = GetSeedReset();
+            uIControl.totalSeedReset.text = GetTextUnit(totalSeeds);
         }
         // Still reads the state before the final toggle, so opening pauses product animations and
         // closing resumes them.

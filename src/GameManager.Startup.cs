@@ -347,7 +347,7 @@ public partial class GameManager : MonoBehaviour
         {
             ThungRac[PlayerPrefs.GetInt("trash")].gameObject.SetActive(true);
         }
-        Screen.sleepTimeout = -1;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         // Assigning through the property runs its setter again with the loaded value.
         Seed = Seed;
         PowerSeedBonus = PowerSeedBonus;
