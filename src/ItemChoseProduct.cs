@@ -15,7 +15,7 @@ public class ItemChoseProduct : MonoBehaviour
     public GridLayoutGroup gridLayout;
     public RectTransform rect;
     public Text txtBoots;
-    private DataZiggProduct d;
+    private DataZiggProduct shownProduct;
     public Animation anim;
     private int indexProduct;
 
@@ -26,10 +26,10 @@ public class ItemChoseProduct : MonoBehaviour
     /// </summary>
     public void Init(DataZiggProduct dataZiggProduct, int index)
     {
-        // Null data clears d, so a card that was filled earlier does nothing on ClickMe.
+        // Null data clears shownProduct, so a card that was filled earlier does nothing on ClickMe.
         if (dataZiggProduct == null)
         { /* Khởi tạo data chưa có */
-            d = null;
+            shownProduct = null;
             // The locked placeholder hides the grid of the product shown before.
             if (gridLayout.gameObject.activeSelf == true)
             {
@@ -63,7 +63,7 @@ public class ItemChoseProduct : MonoBehaviour
         }
         else
         {
-            d = dataZiggProduct;
+            shownProduct = dataZiggProduct;
             // The grid a placeholder hid is shown again.
             if (gridLayout.gameObject.activeSelf == false)
             {
@@ -389,7 +389,7 @@ public class ItemChoseProduct : MonoBehaviour
     {
         if (dataZiggProduct == null)
         { /* Khởi tạo data chưa có */
-            d = null;
+            shownProduct = null;
             if (gridLayout.gameObject.activeSelf == true)
             {
                 gridLayout.gameObject.SetActive(false);
@@ -419,7 +419,7 @@ public class ItemChoseProduct : MonoBehaviour
         }
         else
         {
-            d = dataZiggProduct;
+            shownProduct = dataZiggProduct;
             if (gridLayout.gameObject.activeSelf == false)
             {
                 gridLayout.gameObject.SetActive(true);
@@ -921,10 +921,10 @@ public class ItemChoseProduct : MonoBehaviour
     /// </summary>
     public void ClickMe()
     {
-        if (d == null)
+        if (shownProduct == null)
             return;
 
-        if (d.index > 0)
+        if (shownProduct.index > 0)
         {
             // indexGround picks both the price entry and the productControl that plants. The
             // product is whatever the last Init matched.
