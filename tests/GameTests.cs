@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 1-4, 16, 20-25 of JOBS.md, each from the start; the stand-ins' lines are kept and none may be an exception.</summary>
+/// <summary>Progress, time away, reminders, tutorial, daily bonus, menus, links, analytics and loading, each from the start; the stand-ins' lines are kept and none may be an exception.</summary>
 [Collection("Scene")]
 public class GameTests : IDisposable
 {
