@@ -65,30 +65,30 @@ public partial class GameManager : MonoBehaviour
         }
     }
 
-    public void BuyGoldBoxIAP(int index)
+    public void BuyGoldBoxIAP(int count)
     {
         // The boxes are added first because each step of openNormalBoxIAP takes one back off
         // CountGoldBox. Once all have opened, the count ends where it started.
-        CountGoldBox += index;
-        StartCoroutine(openNormalBoxIAP(index));
+        CountGoldBox += count;
+        StartCoroutine(openNormalBoxIAP(count));
         uIControl.ShowNoti(uIControl.boxSpr[1], "Thank you", 0);
     }
 
     /// <summary>
-    /// Opens one gold box per step and restarts itself after 0.5 s. A purchase of index boxes plays
-    /// out as index openings spread over (index - 1) * 0.5 s; for 3 that is openings at 0, 0.5 and
-    /// 1.0 s. An index of zero or below opens nothing.
+    /// Opens one gold box per step and restarts itself after 0.5 s. A purchase of count boxes plays
+    /// out as count openings spread over (count - 1) * 0.5 s; for 3 that is openings at 0, 0.5 and
+    /// 1.0 s. A count of zero or below opens nothing.
     /// </summary>
-    public IEnumerator openNormalBoxIAP(int index)
+    public IEnumerator openNormalBoxIAP(int count)
     {
 
-        if (index > 0)
+        if (count > 0)
         {
             OpenBoxNormal(1);
-            index--;
+            count--;
             CountGoldBox--;
             yield return new WaitForSeconds(0.5f);
-            StartCoroutine(openNormalBoxIAP(index));
+            StartCoroutine(openNormalBoxIAP(count));
         }
 
     }
