@@ -42,16 +42,16 @@ public class thungRac : MonoBehaviour
           {  anim.SetBool("corac",false);
           }
 
-          // timeThungRac stores the time when the bin is next ready. result is the time still left
+          // timeThungRac stores the time when the bin is next ready. timeLeft is the time still left
           // before then.
           if (GameManager.Instance.dataConfig.timeThungRac != string.Empty)
           {
-               var result = GameManager.Instance.ReadTimestamp(GameManager.Instance.dataConfig.timeThungRac)
+               var timeLeft = GameManager.Instance.ReadTimestamp(GameManager.Instance.dataConfig.timeThungRac)
                     .Subtract(UnbiasedTime.Instance.Now());
 
                // Pays out only when the ready time has passed and indexTur is above 4. Otherwise
                // only the animation plays.
-               if (result.TotalSeconds <= 0 && GameManager.Instance.dataConfig.indexTur > 4)
+               if (timeLeft.TotalSeconds <= 0 && GameManager.Instance.dataConfig.indexTur > 4)
                { 
                     anim.SetInteger("type",0);
                     // A "trash" value of 2 gives 30 gems. Any other value gives 15. CashEarn
